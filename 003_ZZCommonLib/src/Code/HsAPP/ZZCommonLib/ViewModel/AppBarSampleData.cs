@@ -1,0 +1,6 @@
+namespace ALNOVIK.Garvilix.Common.ViewModel
+{
+    class AppBarSampleData
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace ALNOVIK.Garvilix.Common.Draw.Views
+{
+    class DrawViews
+    {
+    }
+}

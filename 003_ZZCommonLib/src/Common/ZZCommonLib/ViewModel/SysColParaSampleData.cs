@@ -1,0 +1,9 @@
+namespace ALNOVIK.Garvilix.Common.ViewModel
+{
+    class SysColParaSampleData
+    {
+        public SysColParaSampleData()
+        { 
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace ALNOVIK.Garvilix.Common.ViewModel
+{
+    class NotifySampleData
+    {
+        public NotifySampleData()
+        {
+
+        }
+    }
+}

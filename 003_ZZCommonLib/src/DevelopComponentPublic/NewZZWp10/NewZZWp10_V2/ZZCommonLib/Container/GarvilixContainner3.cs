@@ -1,0 +1,7 @@
+namespace ALNOVIK.Garvilix.Common.Container
+{
+	class GarvilixContainner3:GarvilixAnalysisContainer
+	{
+
+	}
+}

@@ -1,0 +1,7 @@
+namespace ALNOVIK.Garvilix.Common.Container
+{
+    public class GarvilixDetailShowContainner:GarvilixAnalysisContainer
+    {   
+        
+    }
+}

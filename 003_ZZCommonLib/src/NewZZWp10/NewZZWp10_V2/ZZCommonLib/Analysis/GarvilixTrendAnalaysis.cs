@@ -1,0 +1,6 @@
+namespace ALNOVIK.Garvilix.Common.Analysis
+{
+    class GarvilixTrendAnalaysis:GarvilixAnalysis
+    {
+    }
+}

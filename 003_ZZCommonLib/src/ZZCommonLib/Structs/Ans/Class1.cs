@@ -1,0 +1,7 @@
+namespace ALNOVIK.Garvilix.Common.Structs.Ans
+{
+    class Class1
+    {
+
+    }
+}

@@ -1,0 +1,7 @@
+namespace ALNOVIK.Garvilix.Common.ViewModel
+{
+    public class GarvilixAnsJyDataHead
+    {
+         
+    }
+}

@@ -1,0 +1,9 @@
+namespace ALNOVIK.Garvilix.Common.Storage
+{
+    class ZZAppFileInterface
+    {
+        public static void InitMarket() 
+        {
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace ALNOVIK.Garvilix.Common.ViewModel
+{
+    class ReportSampleData
+    {
+        public ReportSampleData()
+        {
+
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace ALNOVIK.Garvilix.Common.InterFace
+{
+    public interface IParentKey
+    {
+        int HashCodeKey { get; set; }
+    }
+}

@@ -1,0 +1,8 @@
+namespace ALNOVIK.Garvilix.Common.InterFace
+{
+    public interface ISize
+    {
+        int Size();
+        int SizeEx();
+    }
+}

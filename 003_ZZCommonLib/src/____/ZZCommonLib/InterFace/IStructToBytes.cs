@@ -1,0 +1,7 @@
+namespace ALNOVIK.Garvilix.Common.InterFace
+{
+    public interface IStructToBytes
+    {
+        byte[] GetBytes();
+    }
+}

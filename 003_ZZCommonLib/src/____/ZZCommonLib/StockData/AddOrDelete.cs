@@ -1,0 +1,8 @@
+namespace ALNOVIK.Garvilix.Common.StockData
+{
+    public enum AddOrDelete
+    {
+        Add,
+        Delete,
+    }
+}

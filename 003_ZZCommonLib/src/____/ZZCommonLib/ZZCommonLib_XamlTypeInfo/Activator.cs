@@ -1,0 +1,5 @@
+using System;
+namespace ALNOVIK.Garvilix.Common.ZZCommonLib_XamlTypeInfo
+{
+    internal delegate object Activator();
+}

@@ -1,0 +1,4 @@
+namespace ALNOVIK.Garvilix.Common.ZZCommonLib_XamlTypeInfo
+{
+    internal delegate object Getter(object instance);
+}

@@ -1,0 +1,15 @@
+namespace ALNOVIK.Garvilix.Common.HttpServer
+{
+    public enum RState
+    {
+        METHOD,
+        URL,
+        URLPARM,
+        URLVALUE,
+        VERSION,
+        HEADERKEY,
+        HEADERVALUE,
+        BODY,
+        OK,
+    }
+}

@@ -1,0 +1,9 @@
+using ALNOVIK.Garvilix.Common.StockData;
+
+namespace ALNOVIK.Garvilix.Common.MS.Req
+{
+    public interface IGarvilixRequestDataBuild
+    {
+        GarvilixJySendCashe GetRequestData();
+    }
+}

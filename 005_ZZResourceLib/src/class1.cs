@@ -1,0 +1,7 @@
+namespace ZZResourceLib
+{
+    public class ResourceLibInfo
+    {
+        public ResourceLibInfo() { }
+    }
+}
