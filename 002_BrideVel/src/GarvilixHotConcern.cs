@@ -1,17 +1,12 @@
 using ALNOVIK.Garvilix.Common;
 using ALNOVIK.Garvilix.Common.Container;
-using ALNOVIK.Garvilix.Common.Exceptions;
 using ALNOVIK.Garvilix.Common.InterFace;
-using ALNOVIK.Garvilix.Common.JYDataMgt;
-using ALNOVIK.Garvilix.Common.Layout;
-using ALNOVIK.Garvilix.Common.MS.Analysis;
 using ALNOVIK.Garvilix.Common.MS.Req;
 using ALNOVIK.Garvilix.Common.Net;
 using ALNOVIK.Garvilix.Common.StockData;
 using ALNOVIK.Garvilix.Common.UserControls;
 using ALNOVIK.Garvilix.Common.ViewModel;
 using ALNOVIK.Garvilix.UI.Controls;
-using ZZCustomControlsLib;
 using NotificationsExtensions;
 using System;
 using System.Collections.Generic;

@@ -5,7 +5,6 @@ using Windows.Storage;
 using Windows.Storage.Streams;
 using System.Threading.Tasks;
 using System.Text;
-using ALNOVIK.Garvilix.Common.Security;
 
 namespace ALNOVIK.Garvilix.Common.Storage
 {

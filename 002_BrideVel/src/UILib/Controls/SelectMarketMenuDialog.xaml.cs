@@ -17,8 +17,6 @@ using Windows.UI.Xaml.Navigation;
 using ALNOVIK.Garvilix.Common.ViewModel;
 using ALNOVIK.Garvilix.UI.Pages.Base;
 using ALNOVIK.Garvilix.UI.Pages;
-using ALNOVIK.Garvilix.Common.Utility;
-using ALNOVIK.Garvilix.Common.Utility.Data;
 
 namespace ALNOVIK.Garvilix.UI.Controls
 {

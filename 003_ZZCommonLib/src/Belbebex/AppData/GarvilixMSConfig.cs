@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Text;
-using ALNOVIK.Garvilix.Common.Parse;
 using ALNOVIK.Garvilix.Common.Storage;
 
 namespace ALNOVIK.Garvilix.Common.AppData

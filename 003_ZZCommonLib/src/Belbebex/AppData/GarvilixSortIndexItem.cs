@@ -1,4 +1,3 @@
-using ALNOVIK.Garvilix.Common.Stocks;
 using System.Runtime.CompilerServices;
 using Windows.UI.Xaml;
 using Windows.UI.Xaml.Controls;

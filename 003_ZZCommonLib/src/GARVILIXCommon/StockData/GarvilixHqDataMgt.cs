@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using ALNOVIK.Garvilix.Common.Net.DataBuf;
 using ALNOVIK.Garvilix.Common.Structs;
 using ALNOVIK.Garvilix.Common.Structs.Cashe;
 using ALNOVIK.Garvilix.Common.Help;

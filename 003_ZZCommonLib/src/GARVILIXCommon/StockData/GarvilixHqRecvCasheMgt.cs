@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using ALNOVIK.Garvilix.Common.Net.DataBuf;
 using ALNOVIK.Garvilix.Common.Structs.Cashe;
 using ALNOVIK.Garvilix.Common.Structs;
 using ALNOVIK.Garvilix.Common.StockData.Req;

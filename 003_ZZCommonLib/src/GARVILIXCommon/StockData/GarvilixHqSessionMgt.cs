@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using ALNOVIK.Garvilix.Common.Net;
 using ALNOVIK.Garvilix.Common.Help;
-using ALNOVIK.Garvilix.Common.Helper;
 using ALNOVIK.Garvilix.Common.Structs;
 using ALNOVIK.Garvilix.Common.InterFace;
 using ALNOVIK.Garvilix.Common.UserControls;

@@ -8,7 +8,6 @@ using Windows.UI.Xaml.Shapes;
 using ALNOVIK.Garvilix.Common.AppData;
 using ALNOVIK.Garvilix.Common.Help;
 using ALNOVIK.Garvilix.Common.ViewModel;
-using ALNOVIK.Garvilix.Common.Graphics.Help;
 using ALNOVIK.Garvilix.UI.View;
 
 namespace ALNOVIK.Garvilix.Common.Graphics.Axis

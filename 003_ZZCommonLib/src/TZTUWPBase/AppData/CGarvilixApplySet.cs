@@ -1,5 +1,3 @@
-using ALNOVIK.Garvilix.Common.Toolkit;
-using ALNOVIK.Garvilix.Common.Tool;
 using Windows.Storage;
 
 namespace ALNOVIK.Garvilix.Common.AppData

@@ -9,7 +9,6 @@ using Windows.UI;
 using System.Globalization;
 using Windows.UI.Xaml;
 using ALNOVIK.Garvilix.Common.Help;
-using ALNOVIK.Garvilix.Common.Diagnose;
 using ALNOVIK.Garvilix.Common.ViewModel;
 using ALNOVIK.Garvilix.Common.Help.TechTrend;
 

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using Windows.UI.Popups;
-using ZZCustomControlsLib;
 using ALNOVIK.Garvilix.Common.AppData;
 using ALNOVIK.Garvilix.Common.Help;
 using ALNOVIK.Garvilix.Common.ViewModel;

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using Windows.ApplicationModel.Core;
 using Windows.UI.Core;
 using Windows.UI.Xaml;
-using ALNOVIK.Garvilix.Common.Global;
 using ALNOVIK.Garvilix.Common.InterFace;
 using ALNOVIK.Garvilix.Common.StockData;
 using ALNOVIK.Garvilix.Common.UserControls;

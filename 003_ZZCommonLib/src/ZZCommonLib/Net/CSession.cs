@@ -4,9 +4,7 @@ using ALNOVIK.Garvilix.Common.Help;
 using ALNOVIK.Garvilix.Common.Data;
 using System.Threading.Tasks;
 using ALNOVIK.Garvilix.Common.Structs;
-using GetIpHelper;
 using ALNOVIK.Garvilix.Common.GZip;
-using ALNOVIK.Garvilix.Common.Net.Data;
 using ALNOVIK.Garvilix.Common.Net.Socket;
 
 namespace ALNOVIK.Garvilix.Common.Net

@@ -1,6 +1,5 @@
 using System;
 using ALNOVIK.Garvilix.Common.AppData;
-using ALNOVIK.Garvilix.Common.Php;
 using Windows.UI;
 using Windows.UI.Xaml;
 using Windows.UI.Xaml.Controls;

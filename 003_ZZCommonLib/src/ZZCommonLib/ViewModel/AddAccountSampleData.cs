@@ -1,4 +1,3 @@
- using ALNOVIK.Garvilix.Common.DbLib;
 
 namespace ALNOVIK.Garvilix.Common.ViewModel
 {

@@ -7,8 +7,6 @@ using System.Threading.Tasks;
 using ALNOVIK.Garvilix.Common.Storage;
 using Windows.UI;
 using ALNOVIK.Garvilix.Common.Help;
-using ALNOVIK.Garvilix.Common.Protocol;
-using ALNOVIK.Garvilix.Common.Converter;
 
 namespace ALNOVIK.Garvilix.Common.ViewModel
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Threading.Tasks;
-using ALNOVIK.Utils;
 
 namespace ALNOVIK.Garvilix.UI.Pages
 {

@@ -4,7 +4,6 @@ using Windows.UI.Xaml.Controls;
 using Windows.UI.Xaml.Navigation;
 using ALNOVIK.Garvilix.UI.Controls.Base;
 using ALNOVIK.Garvilix.Common.StockData;
-using ALNOVIK.Garvilix.UI.Dialog.JyDialog;
 using ALNOVIK.Garvilix.Common.Help;
 using ALNOVIK.Garvilix.Common.AppData;
 using ALNOVIK.Garvilix.Common.Net;

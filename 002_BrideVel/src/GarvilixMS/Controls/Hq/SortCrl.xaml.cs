@@ -14,7 +14,6 @@ namespace ALNOVIK.Garvilix.UI.Controls.Hq
     using ALNOVIK.Garvilix.Common.AppData;
     using ALNOVIK.Garvilix.Common.Help;
     using ALNOVIK.Garvilix.Common.MS.Req;
-    using ALNOVIK.Garvilix.Common.MS.Res;
     using ALNOVIK.Garvilix.Common.Net;
     using ALNOVIK.Garvilix.Common.StockData;
     using ALNOVIK.Garvilix.Common.Structs;

@@ -4,7 +4,6 @@ using Windows.UI.Xaml;
 using System;
 using Windows.UI.Xaml.Controls;
 
-using ALNOVIK.Help;
 using ALNOVIK.Garvilix.Common.Help;
 using ALNOVIK.Garvilix.Common.ViewModel;
 using NotificationsExtensions;
@@ -21,11 +20,8 @@ using ALNOVIK.Garvilix.UI.Controls.Hq;
 using ALNOVIK.Garvilix.Common.Container;
 using ALNOVIK.Garvilix.Common.AppData;
 using ALNOVIK.Garvilix.Common.Structs;
-using ALNOVIK.Garvilix.Common.Interface;
-using ALNOVIK.Garvilix.ZZCustomControlsLib;
 using ALNOVIK.Garvilix.Common.StockData;
 using ALNOVIK.Garvilix.Common.InterFace;
-using ALNOVIK.Garvilix.ZZPushNotifyLib;
 using ALNOVIK.Garvilix.UI.Pages.Base;
 
 

@@ -10,16 +10,13 @@ using Windows.UI.Xaml.Controls;
 using Windows.UI.Xaml.Navigation;
 using ALNOVIK.Garvilix.Common.AppData;
 using ALNOVIK.Garvilix.Common.Container;
-using ALNOVIK.Garvilix.Common.Config;
 using ALNOVIK.Garvilix.Common.StockData;
 using ALNOVIK.Garvilix.Common.MS.Req;
 using ALNOVIK.Garvilix.Common.Net;
 using ALNOVIK.Garvilix.Common.ViewModel;
-using ALNOVIK.GarvilixMS;
 using ALNOVIK.Garvilix.UI.Pages.Base;
 using Windows.UI.ViewManagement;
 using ALNOVIK.Garvilix.UI.Common;
-using ALNOVIK.ZZLib.Common;
 using System.Runtime.CompilerServices;
 
 // “基本页”项模板在 http://go.microsoft.com/fwlink/?LinkId=234237 上提供

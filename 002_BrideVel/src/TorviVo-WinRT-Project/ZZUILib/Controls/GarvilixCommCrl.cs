@@ -8,7 +8,6 @@ using Windows.UI.Xaml.Media;
 using ALNOVIK.Garvilix.Common.AppData;
 using ALNOVIK.Garvilix.Common.ViewModel;
 using ALNOVIK.Garvilix.Common.Help;
-using ALNOVIK.Garvilix.Common.Network;
 using ALNOVIK.Garvilix.UI.Pages;
 
 namespace ALNOVIK.Garvilix.UI.Controls.Base

@@ -17,7 +17,6 @@ using Windows.Storage;
 using Windows.UI.Xaml.Media.Imaging;
 
 
-using ZZCommonLib;
 
 namespace ALNOVIK.Garvilix.UI.Pages.Base {
     public abstract class GarvilixReportBasePage : GarvilixCommonPage {

@@ -10,14 +10,11 @@ using Windows.UI.Xaml.Shapes;
 using ALNOVIK.Garvilix.UI.Controls;
 using ALNOVIK.Garvilix.Common;
 
-using ZZQuoteBiz;
 using Windows.Foundation;
 
 using Windows.Graphics.Display;
-using ZZCommonLib;
 using ALNOVIK.Garvilix.Common.UserControls;
 using Windows.Storage;
-using ALNOVIK.Garvilix.Common.UserControls.License;
 using Windows.UI.Xaml.Navigation;
 using Windows.System.Threading;
 

@@ -16,14 +16,12 @@ using ALNOVIK.Garvilix.UI.Controls;
 using ALNOVIK.Garvilix.Common;
 using Windows.Graphics.Imaging;
 using Windows.UI.Xaml.Media.Imaging;
-using ZZCommonLib;
 using Windows.UI.ViewManagement;
 
 using Windows.ApplicationModel.DataTransfer;
 using Windows.Storage.FileProperties;
 
 using Windows.UI.Notifications;
-using NotificationsExtensions.TileContent;
 using Windows.Networking.BackgroundTransfer;
 
 namespace ALNOVIK.Garvilix.UI.Pages.Base {

@@ -16,10 +16,8 @@ using System.Collections.Generic;
 using ALNOVIK.Garvilix.Common;
 using ALNOVIK.Garvilix.Common.AppData;
 
-using ZZQuoteBiz;
 using ALNOVIK.Garvilix.Common.UserControls;
 using ALNOVIK.Garvilix.UI.Controls.Jy;
-using ZZCustomControlsLib;
 
 using System.Runtime.InteropServices.WindowsRuntime;
 

@@ -9,8 +9,6 @@ using ALNOVIK.Garvilix.Common.Structs.Cashe;
 using ALNOVIK.Garvilix.Common.Structs;
 using ALNOVIK.Garvilix.Common.Help;
 using Windows.UI.Xaml.Controls;
-using ALNOVIK.Garvilix.Common.Callback;
-using ALNOVIK.Garvilix.Common.Application;
 using Windows.UI.Xaml;
 using System.Threading.Tasks;
 using ALNOVIK.Garvilix.Common.AppData;

@@ -9,12 +9,10 @@ using Windows.Storage.Streams;
 using Windows.UI.Popups;
 using Windows.UI.Xaml.Media.Imaging;
 using ALNOVIK.Garvilix.Common;
-using ALNOVIK.Garvilix.Common.Export;
 using ALNOVIK.Garvilix.Common.Help;
 using ALNOVIK.Garvilix.Common.Net;
 using ALNOVIK.Garvilix.Common.StockData;
 using ALNOVIK.Garvilix.Common.Structs;
-using ZZCustomControlsLib;
 
 namespace ALNOVIK.Garvilix.Common.ViewModel
 {

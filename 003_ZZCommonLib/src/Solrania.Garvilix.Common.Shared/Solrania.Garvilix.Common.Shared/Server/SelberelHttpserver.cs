@@ -4,7 +4,6 @@ using System.Text;
 using System.Threading.Tasks;
 using Windows.Storage;
 using Windows.Storage.Streams;
-using ZZCommonLib.Common.Http;
 
 namespace ALNOVIK.Garvilix.Common.HttpServer
 {

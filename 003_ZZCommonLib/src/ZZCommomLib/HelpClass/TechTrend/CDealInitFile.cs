@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using ALNOVIK.Garvilix.Common.Draw;
 using ALNOVIK.Garvilix.Common.Structs;
-using ALNOVIK.UI.CustomControls;
-using ALNOVIK.Garvilix.Common.Time;
 using ALNOVIK.Garvilix.Common.AppData;
 using Windows.UI.Xaml.Media.Animation;
 using ALNOVIK.Garvilix.Common.Help.BuildData;

@@ -13,7 +13,6 @@ using ALNOVIK.Garvilix.Common.Structs.Cashe;
 using ALNOVIK.Garvilix.Common.StockData;
 using ALNOVIK.Garvilix.Common.UserControls;
 using ALNOVIK.Garvilix.Common.ViewModel;
-using ALNOVIK.Garvilix.UI.Draw.UI2DDraw;
 using ALNOVIK.Garvilix.UI.View;
 using ALNOVIK.Garvilix.UI.Views;
 

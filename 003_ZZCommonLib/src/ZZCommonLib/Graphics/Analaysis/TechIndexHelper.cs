@@ -5,10 +5,7 @@ using ALNOVIK.Garvilix.Common.Draw;
 using ALNOVIK.Garvilix.Common.Graphics.Series;
 using ALNOVIK.Garvilix.Common.Graphics.Axis;
 using ALNOVIK.Garvilix.Common.Structs;
-using ALNOVIK.Garvilix.Common.Structs.Param;
 using ALNOVIK.Garvilix.Common.Structs.Ans;
-using ALNOVIK.Garvilix.Common.Graphics.DataSource;
-using ALNOVIK.Garvilix.Common.Graphics.Security;
 #endregion
 
 namespace ALNOVIK.Garvilix.Common.Graphics.Analaysis

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using ALNOVIK.Garvilix.Common.AppData;
 using ALNOVIK.Garvilix.Common.Help;
 using ALNOVIK.Garvilix.Common.Structs.Ans;
-using ALNOVIK.Garvilix.Common.Structs.AnsFill;
 
 namespace ALNOVIK.Garvilix.Common.Structs.Cashe
 {

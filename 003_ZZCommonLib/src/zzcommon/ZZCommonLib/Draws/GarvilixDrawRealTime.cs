@@ -13,11 +13,7 @@ using Windows.UI.Xaml.Controls;
 using NotificationsExtensions;
 using ALNOVIK.Garvilix.Common.StockData;
 using Windows.UI.Xaml.Media;
-using ALNOVIK.Garvilix.Common.Socket.Struct;
 using Windows.UI.Xaml.Shapes;
-using ALNOVIK.Garvilix.Common.Socket.Third;
-using ALNOVIK.Garvilix.Common.Socket.SockStruct;
-using ALNOVIK.Garvilix.Common.ZZSocketStruct.Other;
 using Windows.UI.Xaml.Input;
 
 namespace ALNOVIK.Garvilix.Common.Draws

@@ -16,7 +16,6 @@ using ALNOVIK.Garvilix.Common.Push;
 using ALNOVIK.Garvilix.Common.StockData;
 using ALNOVIK.Garvilix.Common.UserControls;
 using ALNOVIK.Garvilix.UI.Controls;
-using ALNOVIK.GarvilixHq.Common.Socket.Req;
 
 namespace ALNOVIK.Garvilix.UI.Pages
 {

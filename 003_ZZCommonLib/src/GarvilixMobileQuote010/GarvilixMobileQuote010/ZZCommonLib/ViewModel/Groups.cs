@@ -13,7 +13,6 @@ using ALNOVIK.Garvilix.Common.Storage;
 using ALNOVIK.Garvilix.Common.Structs;
 using ALNOVIK.Garvilix.Common.Structs.Ans;
 using ALNOVIK.Garvilix.Common.Structs.Cashe;
-using ALNOVIK.Garvilix.UI.UserControls;
 using ALNOVIK.Garvilix.UI.Views;
 
 namespace ALNOVIK.Garvilix.Common.ViewModel

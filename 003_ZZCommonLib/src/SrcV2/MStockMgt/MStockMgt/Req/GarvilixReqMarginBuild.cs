@@ -6,7 +6,6 @@ using FundQueryResult = ALNOVIK.Garvilix.Common.StockData.FundQueryResult;
 
 using ALNOVIK.Garvilix.Common.Net;
 using ALNOVIK.Garvilix.Common.ViewModel;
-using ALNOVIK.Garvilix.Common.Util;
 
 namespace ALNOVIK.Garvilix.Common.MS.Req
 {

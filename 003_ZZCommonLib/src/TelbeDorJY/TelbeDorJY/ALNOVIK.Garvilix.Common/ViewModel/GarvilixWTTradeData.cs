@@ -8,7 +8,6 @@ using Windows.UI.Xaml;
 using ALNOVIK.Garvilix.Common.Help;
 using ALNOVIK.Garvilix.Common.AppData;
 using System.Collections.ObjectModel;
-using ZZCustomControlsLib;
 
 namespace ALNOVIK.Garvilix.Common.ViewModel
 {

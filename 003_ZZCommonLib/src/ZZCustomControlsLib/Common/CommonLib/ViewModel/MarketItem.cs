@@ -11,7 +11,6 @@ using Windows.UI;
 using Windows.UI.Xaml.Data;
 using ALNOVIK.Garvilix.Common.Help;
 using ALNOVIK.Garvilix.Common.Storage;
-using ALNOVIK.Garvilix.GridControl.Document;
 
 #region 市场菜单数据结构
 namespace ALNOVIK.Garvilix.Common.ViewModel

@@ -6,7 +6,6 @@ using Windows.Foundation.Collections;
 using Windows.UI;
 using Windows.UI.Notifications;
 using Windows.UI.Xaml.Data;
-using NotificationsExtensions.TileContent;
 using System.Runtime.CompilerServices;
 
 namespace ALNOVIK.Garvilix.Common.ViewModel

@@ -9,7 +9,6 @@ namespace ALNOVIK.Garvilix.Common.ViewModel
     using Windows.UI;
     using Windows.UI.Notifications;
     using Windows.UI.Xaml.Data;
-    using NotificationsExtensions.TileContent;
     using System.Runtime.CompilerServices;
     /// <summary>
     /// 资讯图文项

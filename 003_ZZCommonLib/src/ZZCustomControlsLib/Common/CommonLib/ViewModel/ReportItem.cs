@@ -1,4 +1,3 @@
-using ALNOVIK.Garvilix.GridControl.Document;
 
 namespace ALNOVIK.Garvilix.Common.ViewModel
 {

@@ -15,18 +15,12 @@ using Windows.UI.Xaml.Navigation;
 using Windows.UI.Popups;
 using NotificationsExtensions;
 using ALNOVIK.Garvilix.UI.Controls.Base;
-using ALNOVIK.Garvilix.UI.Controls.Com;
-using ALNOVIK.Garvilix.UI.Controls.Dialog;
 using ALNOVIK.Garvilix.Common.StockData;
 using ALNOVIK.Garvilix.Common.AppData;
 using ALNOVIK.Garvilix.Common.MS.Req;
-using ALNOVIK.Garvilix.Common.MS.Rsp;
 using ALNOVIK.Garvilix.Common.Help;
-using ALNOVIK.Garvilix.Common.UIData;
 using ALNOVIK.Garvilix.Common.ViewModel;
 using ALNOVIK.Garvilix.Common.Net;
-using ALNOVIK.Garvilix.UI.User;
-using ALNOVIK.Garvilix.UI.Controls.ViewModel;
 
 namespace ALNOVIK.Garvilix.UI.Controls.Jy
 {

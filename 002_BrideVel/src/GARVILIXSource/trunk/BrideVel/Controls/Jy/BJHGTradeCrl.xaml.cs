@@ -14,7 +14,6 @@ using Windows.UI.Xaml.Navigation;
 using ALNOVIK.Garvilix.Common.StockData;
 using ALNOVIK.Garvilix.Common.MS.Req;
 using ALNOVIK.Garvilix.Common.ViewModel;
-using ALNOVIK.Garvilix.Common.MS.Res;
 using ALNOVIK.Garvilix.Common.Net;
 using ALNOVIK.Garvilix.Common.AppData;
 using NotificationsExtensions;

@@ -17,7 +17,6 @@ using ALNOVIK.Garvilix.Common.AppData;
 using ALNOVIK.Garvilix.Common.ViewModel;
 using ALNOVIK.Garvilix.Common.Net;
 using ALNOVIK.Garvilix.Common.Help;
-using ALNOVIK.ND.Msg.Data.Response;
 using ALNOVIK.Garvilix.Common.MS.Req;
 using ALNOVIK.Garvilix.UI.Controls.Base;
 using NotificationsExtensions;

@@ -6,23 +6,19 @@ namespace ALNOVIK.Garvilix.UI.Views
     using Windows.UI.Xaml.Controls;
     using ALNOVIK.Garvilix.Common.AppData;
     using ALNOVIK.Garvilix.Common.Container;
-    using ALNOVIK.Garvilix.Common.Daily;
     using ALNOVIK.Garvilix.Common.Draw;
     using ALNOVIK.Garvilix.Common.Draw.Views;
     using ALNOVIK.Garvilix.Common.InterFace;
-    using ALNOVIK.Garvilix.Common.Request;
     using ALNOVIK.Garvilix.Common.Structs;
     using ALNOVIK.Garvilix.Common.Structs.Ans;
     using ALNOVIK.Garvilix.Common.Structs.Cashe;
     using ALNOVIK.Garvilix.Common.Structs.Req;
     using ALNOVIK.Garvilix.UI.Views;
-    using ALNOVIK.Garvilix.UI.Models;
     using Windows.UI.Core;
     using ALNOVIK.Garvilix.UI.View;
     using ALNOVIK.Garvilix.Common;
     using ALNOVIK.Garvilix.Common.ViewModel;
     using ALNOVIK.Garvilix.Common.Help;
-    using ALNOVIK.ToolKit;
 
     /// <summary>
     /// 个股的容器类

@@ -11,7 +11,6 @@ namespace ALNOVIK.Garvilix.Common.Draw.Views
     using ALNOVIK.Garvilix.UI.Views;
     using Windows.UI;
     using ALNOVIK.Garvilix.Common.Help;
-    using ALNOVIK.ToolKit;
     using ALNOVIK.Garvilix.UI.View;
 
     public class ViewDrawTick : ViewDrawIndexBase, IShow

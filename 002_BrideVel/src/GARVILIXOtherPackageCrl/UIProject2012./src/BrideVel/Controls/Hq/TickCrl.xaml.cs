@@ -4,8 +4,6 @@ using ALNOVIK.Garvilix.Common;
 using ALNOVIK.Garvilix.Common.AppData;
 using ALNOVIK.Garvilix.Common.Draws;
 using ALNOVIK.Garvilix.Common.Help;
-using ALNOVIK.Garvilix.Common.Helpers;
-using ALNOVIK.Garvilix.Common.MS.Data;
 using ALNOVIK.Garvilix.Common.MS.Req;
 using ALNOVIK.Garvilix.Common.Net;
 using ALNOVIK.Garvilix.Common.StockData;

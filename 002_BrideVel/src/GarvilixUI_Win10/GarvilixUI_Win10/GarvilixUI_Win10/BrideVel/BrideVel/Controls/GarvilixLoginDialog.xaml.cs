@@ -20,10 +20,7 @@ using Windows.ApplicationModel.Core;
 using Windows.UI.ViewManagement;
 using ALNOVIK.Garvilix.UI.Common; 
 using ALNOVIK.Garvilix.Common.Net;
-using ALNOVIK.Garvilix.Common.Util;
-using ALNOVIK.Garvilix.Res.Lang;
 using ALNOVIK.Garvilix.Common.MS.Req;
-using ALNOVIK.Garvilix.Common.DbData;
 using NotificationsExtensions;
 namespace ALNOVIK.Garvilix.UI.Controls
 {

@@ -11,7 +11,6 @@ using Windows.UI.Xaml.Media;
 using ALNOVIK.Garvilix.Common.Structs;
 using ALNOVIK.Garvilix.Common.StockData;
 using ALNOVIK.Garvilix.Common.MS.Req;
-using ALNOVIK.Garvilix.Common.MS.Res;
 using Windows.UI.Core;
 using System.Threading.Tasks;
 using ALNOVIK.Garvilix.UI.Controls.Base;
