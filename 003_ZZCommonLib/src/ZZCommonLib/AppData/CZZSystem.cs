@@ -259,7 +259,7 @@ namespace ALNOVIK.Garvilix.Common.AppData
                     CZZSystem.Instance.m_JyIpList += s.Trim() + "|";
                 }
             }
-            ALNOVIK.Garvilix.Common.Storage.ZZGarvilixXmlFile xmlFile = new ALNOVIK.Garvilix.Common.Storage.ZZGarvilixXmlFile();
+            ALNOVIK.Garvilix.Common.Storage.TelbeDorXmlFile xmlFile = new ALNOVIK.Garvilix.Common.Storage.TelbeDorXmlFile();
             xmlFile.SetBaseStorageFolder(TelbeDorFileResource.EGarvilixBaseStorageFolder.LocalFolder);
             xmlFile.SetFileName("GarvilixCfg.xml");
             await xmlFile.OpenStorageFileAsync(true);
@@ -324,7 +324,7 @@ namespace ALNOVIK.Garvilix.Common.AppData
 
         public static async Task SaveMarketMenu(string strValue)
         {
-            TelbeDorIniFile objIniFile = new ALNOVIK.Garvilix.Common.Storage.ZZGarvilixIniFile();
+            TelbeDorIniFile objIniFile = new ALNOVIK.Garvilix.Common.Storage.TelbeDorIniFile();
             objIniFile.SetBaseStorageFolder(TelbeDorFileResource.EGarvilixBaseStorageFolder.LocalFolder);
             objIniFile.SetFileName("MarketMemu.ini");
             await objIniFile.OpenStorageFileAsync(true);
@@ -521,7 +521,7 @@ namespace ALNOVIK.Garvilix.Common.AppData
 
         public static async Task InitMarket()
         {
-            TelbeDorIniFile iniFile = new ALNOVIK.Garvilix.Common.Storage.ZZGarvilixIniFile();
+            TelbeDorIniFile iniFile = new ALNOVIK.Garvilix.Common.Storage.TelbeDorIniFile();
             iniFile.SetBaseStorageFolder(TelbeDorFileResource.EGarvilixBaseStorageFolder.LocalFolder);
             iniFile.SetFileName("MarketMemu.ini");
             await iniFile.OpenStorageFileAsync(true);

@@ -6,7 +6,7 @@ using ALNOVIK.Garvilix.Common.Help;
 
 namespace ALNOVIK.Garvilix.Common.Net
 {
-   public class GarvilixJyParseStringDatali:IJyParseStringAdapter
+   public class GarvilixJyParseStringDatali:IJyParseString
     {
        public string GetString(byte[] pData, RecvHeadJy head)
        {

@@ -1,3 +1,5 @@
+using ALNOVIK.Garvilix.Common.Container;
+
 namespace ALNOVIK.Garvilix.Common.Analysis
 {
     class GarvilixTrendAnalaysis:GarvilixAnalysis

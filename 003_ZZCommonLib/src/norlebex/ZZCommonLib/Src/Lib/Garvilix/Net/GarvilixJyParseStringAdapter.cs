@@ -9,7 +9,7 @@ namespace ALNOVIK.Garvilix.Common.Net
     /// </summary>
     public class GarvilixJyParseStringAdapter : IJyParseString
     {
-        IJyParseStringAdapter Adaptee;
+        IJyParseString Adaptee;
         public string GetString(byte[] pData, RecvHeadJy head)
         {
             byte[] zlibData = null;
@@ -50,7 +50,7 @@ namespace ALNOVIK.Garvilix.Common.Net
         }
     }
 
-    public class GarvilixJyParseStringE : IJyParseStringAdapter
+    public class GarvilixJyParseStringE : IJyParseString
     {
         public string GetString(byte[] pData, RecvHeadJy head)
         {
@@ -58,7 +58,7 @@ namespace ALNOVIK.Garvilix.Common.Net
             return Encoding.UTF8.GetString(zlibData, 0, zlibData.Length);
         }
     }
-    public class GarvilixJyParseStringG : IJyParseStringAdapter
+    public class GarvilixJyParseStringG : IJyParseString
     {
         public string GetString(byte[] pData, RecvHeadJy head)
         {

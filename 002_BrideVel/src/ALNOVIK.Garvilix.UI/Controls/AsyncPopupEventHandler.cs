@@ -1,0 +1,4 @@
+namespace ALNOVIK.Garvilix.UI.Controls
+{
+    public delegate void AsyncPopupEventHandler(object sender, AsyncPopupEventArgs e);
+}
