@@ -177,6 +177,16 @@ namespace ALNOVIK.Garvilix.Common.Structs
         public const ushort SH_Bourse = 0x1100; // 特殊市场处理  沪市港股
 
         public const ushort SZ_Bourse = 0x1200; // 特殊市场处理  深市港股
+
+        //行情市场(MakeMarket的结果)
+        public enum HQMarket
+        {
+            ZZ_MARKET_SH_SZ = STOCK_MARKET,     //沪深
+            ZZ_MARKET_HK_NEW = HK_MARKET,       //港股
+            ZZ_MARKET_QH_ZZ = FUTURES_MARKET,   //国内期货
+            ZZ_MARKET_QH_DL = WP_MARKET,        //外盘期货
+            ZZ_MARKET_WH = FOREIGN_MARKET,      //外汇
+        }
         public static int MakeMarket(ushort x) { try { return (ushort)(x & 0xF000); } catch { return 0; } }
         public static int MakeMainMarket(ushort x) { try { return (ushort)(x & 0xFFF0); } catch { return 0; } }
         public static int MakeMidMarket(ushort x) { try { return (ushort)(x & 0x0F00); } catch { return 0; } }

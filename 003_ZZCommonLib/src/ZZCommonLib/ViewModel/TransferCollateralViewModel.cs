@@ -21,6 +21,12 @@ namespace ALNOVIK.Garvilix.Common.ViewModel
 
     public class TransferType : GarvilixBindableBase
     {
+        public enum TransferTypeEnum
+        {
+            Normal = 0,         //普通->信用
+            Franchise = 1,      //信用->普通
+        }
+
         private string transferTypeName = string.Empty;
         public string TransferTypeName
         {

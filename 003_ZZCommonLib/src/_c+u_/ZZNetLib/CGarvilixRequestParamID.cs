@@ -4,6 +4,11 @@ namespace ALNOVIK.Garvilix.Common.Net
 {
     public static class CGarvilixRequestParamID
     {
+        public const string ZZ_ACTION_100 = "100";  //普通交易登录
+        public const string ZZ_ACTION_101 = "101";  //期货交易登录
+        public const string ZZ_ACTION_102 = "102";
+        public const string ZZ_ACTION_103 = "103";
+        public const string ZZ_ACTION_104 = "104";  //融资融券登录
         private static string _joinSymbol = "=";
         private static string _suffixBreak = "\r\n";
         private static string _token = "Token";

@@ -67,7 +67,7 @@ namespace ALNOVIK.Garvilix.UI.Controls.Jy
                 
                 GarvilixGdAccountInfo pGdAccoutInfo = o as GarvilixGdAccountInfo;
 
-                if(pGdAccoutInfo.AccountType == FundAddCountType.AddFundCountNew.ToString())
+                if(pGdAccoutInfo.AccountType == FundAddCountType.NewAccount.ToString())
                 {
                     m_pBindData.IsShowNewAccount = Visibility.Visible;
                 }
@@ -111,13 +111,13 @@ namespace ALNOVIK.Garvilix.UI.Controls.Jy
             }
 
             GarvilixReqJyBuild JyReq = new GarvilixReqJyBuild(2003);
-            if (m_pBindData.AddAccountTypeGroup[m_pBindData.SelectIndex].AccountType == FundAddCountType.AddFundCountInFromOutFund.ToString())
+            if (m_pBindData.AddAccountTypeGroup[m_pBindData.SelectIndex].AccountType == FundAddCountType.AddCount.ToString())
             {
 
                 JyReq.GetFundAddAccount(m_pBindData.FundCode, "", "0", "153", 2003);
 
             }
-            else if (m_pBindData.AddAccountTypeGroup[m_pBindData.SelectIndex].AccountType == FundAddCountType.AddFundCountNew.ToString())
+            else if (m_pBindData.AddAccountTypeGroup[m_pBindData.SelectIndex].AccountType == FundAddCountType.NewAccount.ToString())
             {
                 if (string.IsNullOrWhiteSpace(m_pBindData.NewAccount))
                 {

@@ -76,7 +76,7 @@ namespace ALNOVIK.Garvilix.UI.Controls
 
         public void DownloadUserStock()
         {
-            CGarvilixUserStockMgt.Instance.DownloadUserStock(UserStockState.DownloadUserstockWhenLoginNewstock, 0);
+            CGarvilixUserStockMgt.Instance.DownloadUserStock(UserStockState.DownLoadAll, 0);
         }
         async public Task UpdateServerList()
         {

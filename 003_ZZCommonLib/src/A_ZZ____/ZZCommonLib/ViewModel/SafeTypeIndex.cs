@@ -9,6 +9,11 @@ namespace ALNOVIK.Garvilix.Common.ViewModel
         VerifyCode,
         CommPass,
         Dynamic,
-        DynamicEX
+        DynamicEX,
+        softKeyborad,
+        instanceCertificate,
+        none = Normal,
+        password = Normal,
+        verificationCode = VerifyCode
     }
 }

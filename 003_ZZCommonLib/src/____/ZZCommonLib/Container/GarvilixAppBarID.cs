@@ -52,5 +52,23 @@ namespace ALNOVIK.Garvilix.Common.Container
 
         SearchTopBar = 32,				//搜索模块顶栏
         SearchBottomBar = 33,			//搜索模块底栏
+
+        //界面使用的别名
+        GARVILIX_APPBAR_SYSTEM_MENU_HQ = SortPageBottomBar,
+        GARVILIX_APPBAR_SYSTEM_MENU_HQ_MARKET = SortPageTopBar,
+        GARVILIX_APPBAR_SYSTEM_MENU_HQ_ALLA = DaPanTopBar,
+        GARVILIX_APPBAR_SYSTEM_MENU_HQ_STOCK = LastViewTopBar,
+        GARVILIX_APPBAR_SYSTEM_MENU_HQ_USER = UserStockTopBar,
+        GARVILIX_APPBAR_SYSTEM_MENU_HQ_GLOBAL = GlobalTopBar,
+        FiveBottomBar = TrendBottomBar,
+        TopTrendBar = TrendTopBar,
+        AppBarHelpButton = ReportBottomBar,
+        AppBarConnButton = ReportTopBar,
+        RightMenu = FullWebTopBar,
+        Common = HotConcernBottomBar,
+        CommonSort = HotConcernTopBar,
+        ZST_APPBARID_DEFAULT_INFOCENTER = InfoCenterTopBar,
+        ENM_JY_QUERY = TradeTopBar,
+        MS_SEARCH = SearchTopBar,
     };
 }

@@ -3,7 +3,9 @@ namespace ALNOVIK.Garvilix.Common.Draws
     public enum PageType
     {
         FenShiPage,
-        TeachPage
+        TeachPage,
+        TIME_LINE_PAGE = FenShiPage,
+        KDAY_PAGE_DRAW = TeachPage
     }
 
     public enum RectValueType

@@ -189,11 +189,11 @@ namespace ALNOVIK.Garvilix.UI.Controls.Hq
         {
             if (pStock.IsUserStock == true)
             {
-                CGarvilixUserStockMgt.Instance.AddorDelUserStock(AddOrDelete.DELETE, pStock, 0);
+                CGarvilixUserStockMgt.Instance.AddorDelUserStock(AddOrDelete.Delete, pStock, 0);
             }
             else
             {
-                CGarvilixUserStockMgt.Instance.AddorDelUserStock(AddOrDelete.ADD, pStock, 0);
+                CGarvilixUserStockMgt.Instance.AddorDelUserStock(AddOrDelete.Add, pStock, 0);
             }
         }
 
