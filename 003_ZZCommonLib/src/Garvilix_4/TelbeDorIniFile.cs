@@ -41,7 +41,7 @@ namespace ALNOVIK.Garvilix.Common.Storage
                 //检查文件是否打开
                 if (!this.IsFileOpened)
                 {
-                    await this.OpenStorageFileAsync();
+                    await this.OpenStorageFileAsync(true);
                 }
 
                 if (this.m_pStorageFile != null)

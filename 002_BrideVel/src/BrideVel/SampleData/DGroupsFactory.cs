@@ -10,7 +10,7 @@ namespace ALNOVIK.Garvilix.UI.SampleData
     {
         private static DGroupsFactory Instance = new DGroupsFactory();
 
-        private Groups _allGroups = new Groups(useSampleData:true);
+        private Groups _allGroups = new Groups(bInit:true);
 
         public Groups OneGroups
         {

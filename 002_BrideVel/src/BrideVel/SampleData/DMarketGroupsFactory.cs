@@ -10,7 +10,7 @@ namespace ALNOVIK.Garvilix.UI.SampleData
     {
         private static DMarketGroupsFactory Instance = new DMarketGroupsFactory();
 
-        private MarketGroups _allGroups = new MarketGroups(useSampleData:true);
+        private MarketGroups _allGroups = new MarketGroups(bInit:true);
 
         public MarketGroups OneGroups
         {

@@ -16,6 +16,7 @@ using System.Runtime.InteropServices.WindowsRuntime;
 using ALNOVIK.Garvilix.Common.ViewModel;
 using ALNOVIK.Garvilix.Common.Net;
 using ALNOVIK.Garvilix.Common.Help;
+using ALNOVIK.Garvilix.Common.AppData;
 
 namespace ALNOVIK.Garvilix.Common.UserControls
 {
@@ -800,6 +801,90 @@ namespace ALNOVIK.Garvilix.Common.UserControls
         {
             this.InitializeComponent();
             SetData(ayValue, ayWidth, bTitle, ayColor, colorBeginPos, stcokCodeIndex, nSelectIndex, bNeedDoneFirstItem);
+        }
+
+        /// <summary>
+        /// 设置数据集（可设置字体颜色）
+        /// </summary>
+        /// <param name="ayValue">数据集</param>
+        /// <param name="ayWidth">每列的宽度</param>
+        /// <param name="bTitle">是否是标题（标题可点击排序）</param>
+        /// <param name="ayColor">各单元格的字体颜色（按行依次排列）</param>
+        /// <param name="colorBeginPos">本面板第一个单元格在颜色表中的位置</param>
+        /// <param name="stcokCodeIndex">股票代码列索引</param>
+        /// <param name="nSelectIndex">被选中的行索引（没有被选中为-1）</param>
+        /// <param name="bNeedDoneFirstItem">是否需要禁用第一行按钮</param>
+        private void SetData(List<string[]> ayValue, double[] ayWidth, bool bTitle, Color[] ayColor, int colorBeginPos, int stcokCodeIndex, int nSelectIndex, bool bNeedDoneFirstItem)
+        {
+            int nColor = colorBeginPos;
+            for (int i = 0; i < ayValue.Count; i++)
+            {
+                string[] str = ayValue[i];
+                if (bTitle)
+                {
+                    //标题：每列一个按钮，Tag为“列号|排序状态”
+                    Grid grid = new Grid();
+                    grid.Height = 50;
+                    for (int j = 0; j < str.Length; j++)
+                    {
+                        grid.ColumnDefinitions.Add(new ColumnDefinition() { Width = new GridLength(ayWidth[j] + 10) });
+                        TextButton textBtn = new TextButton();
+                        textBtn.MyText = str[j];
+                        textBtn.MyFontSize = 20;
+                        textBtn.MyForeground = (ayColor != null && nColor < ayColor.Length) ? ayColor[nColor] : Colors.White;
+                        textBtn.HorizontalAlignment = HorizontalAlignment.Left;
+                        textBtn.VerticalAlignment = Windows.UI.Xaml.VerticalAlignment.Center;
+                        //当前排序列保留排序方向，其余列为未排序
+                        bool bSortCol = SortIndex.Instance.GetSortIndexIdByName(str[j]) == CZZSystem.Instance.m_nCurrentSortIndex.ToString();
+                        textBtn.Tag = j.ToString() + "|" + (bSortCol ? CZZSystem.Instance.m_nCurrentSortDirection : "-1");
+                        textBtn.Tapped += OnTitleButtonTap;
+                        Grid.SetColumn(textBtn, j);
+                        grid.Children.Add(textBtn);
+                        nColor++;
+                    }
+                    LayoutRoot.Children.Add(grid);
+                    continue;
+                }
+                //生成按钮
+                Button btn = new Button();
+                btn.BorderThickness = new Thickness(0);
+                //生成水平面板
+                StackPanel sp = new StackPanel();
+                sp.Orientation = Orientation.Horizontal;
+                sp.VerticalAlignment = Windows.UI.Xaml.VerticalAlignment.Center;
+                sp.Height = 50;
+                for (int j = 0; j < str.Length; j++)
+                {
+                    //生成内容
+                    TextBlock tb = new TextBlock();
+                    tb.Width = ayWidth[j];
+                    tb.Text = str[j];
+                    tb.FontSize = (bNeedDoneFirstItem && i == 0) ? 22 : 20;
+                    tb.Foreground = new SolidColorBrush((ayColor != null && nColor < ayColor.Length) ? ayColor[nColor] : Colors.White);
+                    tb.HorizontalAlignment = HorizontalAlignment.Left;
+                    tb.VerticalAlignment = Windows.UI.Xaml.VerticalAlignment.Center;
+                    tb.Margin = new Thickness(0, 0, 10, 0);
+                    sp.Children.Add(tb);
+                    nColor++;
+                }
+                if (bNeedDoneFirstItem && i == 0)
+                {
+                    btn.IsEnabled = false;
+                }
+                if (i == nSelectIndex)
+                {
+                    btn.Background = new SolidColorBrush((Windows.UI.Color)GarvilixColors.UserStockBackground);
+                }
+                btn.Content = sp;
+                btn.DataContext = i;//存放行索引
+                if (stcokCodeIndex >= 0 && stcokCodeIndex < str.Length)
+                {
+                    btn.Tag = str[stcokCodeIndex];//存放股票代码
+                }
+                btn.Style = Application.Current.Resources["PressButton"] as Style;//按钮样式
+                btn.Tapped += OnJYButtonTapped;
+                LayoutRoot.Children.Add(btn);//把按钮放到布局文件中
+            }
         }
 
         /// <summary>

@@ -554,7 +554,7 @@ namespace ALNOVIK.Garvilix.Common.AppData
             }
         }
         #region 格式化数据
-        public static string LongToString(long lData, int lClose, int lUnit, int nDecimal)
+        public static string LongToString(long lData, int lClose, int lUnit, int nDecimal = 0)
         {
             return ALNOVIK.Garvilix.Common.Help.TechTrend.TechTrendComm.LongToString((float)lData, lClose, (long)lUnit, nDecimal, 0);
         }
@@ -746,7 +746,7 @@ namespace ALNOVIK.Garvilix.Common.AppData
             return -1;
         }
 
-        public static short GetStockPriceDecimal(CodeInfo pCode, int lPrevClose)
+        public static short GetStockPriceDecimal(CodeInfo pCode, int lPrevClose = 0)
         {
             if (pCode == null) return 2;
             if (CZZHsStruct.MakeMarket(pCode.m_cCodeType) == 4096)

@@ -39,7 +39,7 @@ namespace ALNOVIK.Garvilix.Common.ViewModel
             {
                 return;
             }
-            OnRecvData((AnsReportData)e.RTData[3333].oBuffer);
+            OnRecvData((AnsReportData)((AnsCashe)e.RTData[3333]).oBuffer);
         }
 
 

@@ -19,7 +19,7 @@ namespace ALNOVIK.Garvilix.Common.ViewModel
             {
                 return;
             }
-            OnRecvData((AnsStockInitData)e.RTData[3330].oBuffer);
+            OnRecvData((AnsStockInitData)((AnsCashe)e.RTData[3330]).oBuffer);
         }
         public void OnRecvData(AnsStockInitData pStockInitData)
         {

@@ -113,6 +113,38 @@ namespace ALNOVIK.Garvilix.Common.UserControls
             }
         }
         /// <summary>
+        /// 生成一行列表信息：内容和删除按钮
+        /// </summary>
+        /// <param name="text">IP或端口</param>
+        /// <param name="index">在列表中的位置</param>
+        /// <param name="kind">0：IP，1：端口</param>
+        private UIElement CreatInfoGrid(string text, int index, int kind)
+        {
+            Grid grid = new Grid();
+            grid.Margin = new Thickness(0, 0, 0, 5);
+            grid.ColumnDefinitions.Add(new ColumnDefinition() { Width = new GridLength(1, GridUnitType.Star) });
+            grid.ColumnDefinitions.Add(new ColumnDefinition() { Width = GridLength.Auto });
+            TextBlock tb = new TextBlock();
+            tb.Text = text;
+            tb.FontSize = 18;
+            tb.VerticalAlignment = VerticalAlignment.Center;
+            grid.Children.Add(tb);
+            TextButton btn = new TextButton();
+            btn.MyText = "删除";
+            btn.Tag = index;
+            if (kind == 0)
+            {
+                btn.Tapped += OnDelIPTapped;
+            }
+            else
+            {
+                btn.Tapped += OnDelPortTapped;
+            }
+            Grid.SetColumn(btn, 1);
+            grid.Children.Add(btn);
+            return grid;
+        }
+        /// <summary>
         /// SetIPorPort
         /// </summary>
         private void OnSetIPorPortButtonTapped(object sender, TappedRoutedEventArgs e)

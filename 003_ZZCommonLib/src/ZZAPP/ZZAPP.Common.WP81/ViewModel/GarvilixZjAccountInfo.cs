@@ -25,7 +25,7 @@ namespace ALNOVIK.Garvilix.Common.ViewModel
         /// </summary>
         /// <param name="pGridData">要读取的数据</param>
         /// <param name="strKey">filter</param>
-        public void ReadData(List<string[]> pGridData, string strKey)
+        public void ReadData(List<string[]> pGridData, string strKey = null)
         {
             if ( pGridData == null || pGridData.Count <= 0)
                 return;

@@ -797,7 +797,7 @@ namespace ALNOVIK.Garvilix.Common.Help
             return cValue;
         }
 
-        public static double convertToDoubleHandEx(double nValue, int nHand, int nDecimal)
+        public static double convertToDoubleHandEx(double nValue, int nHand, int nDecimal = 0)
         {
             if (nHand <= 0)
             {

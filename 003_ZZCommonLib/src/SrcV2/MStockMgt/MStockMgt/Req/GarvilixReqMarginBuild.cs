@@ -2,7 +2,6 @@ using System;
 
 using ALNOVIK.Garvilix.Common;
 using ALNOVIK.Garvilix.Common.StockData;
-using FundQueryResult = ALNOVIK.Garvilix.Common.StockData.FundQueryResult;
 
 using ALNOVIK.Garvilix.Common.Net;
 using ALNOVIK.Garvilix.Common.ViewModel;

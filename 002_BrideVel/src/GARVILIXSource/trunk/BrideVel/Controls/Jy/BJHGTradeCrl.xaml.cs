@@ -80,7 +80,7 @@ namespace ALNOVIK.Garvilix.UI.Controls.Jy
 
                         GarvilixJYAnaParseData pa = e.AnaParseData;
 
-                        string nCount = pa.GetErrorNo();
+                        string nCount = pa.GetErrorNo().ToString();
 
                         string strAction = pa.GetAction();
 

@@ -548,7 +548,7 @@ namespace ALNOVIK.Garvilix.UI.Controls.Jy
         {
             base.OnRecvData(sender, e);
             GarvilixJYAnaParseData pAnaParseData = e.AnaParseData;
-            String func = pAnaParseData.GetErrorNo();
+            String func = pAnaParseData.GetErrorNo().ToString();
             String action = pAnaParseData.GetAction();
             String strErroMsg = pAnaParseData.GetErrorMessage();
             switch (action)

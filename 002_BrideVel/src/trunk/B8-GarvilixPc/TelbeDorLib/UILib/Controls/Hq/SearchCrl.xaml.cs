@@ -92,7 +92,7 @@ namespace ALNOVIK.Garvilix.UI.Controls.Hq
                 {
                     GarvilixJYAnaParseData data = e.AnaParseData as GarvilixJYAnaParseData;
 
-                    strErrorNo = data.GetErrorNo();
+                    strErrorNo = data.GetErrorNo().ToString();
 
                     action = data.GetAction();
                     if (action == "32")

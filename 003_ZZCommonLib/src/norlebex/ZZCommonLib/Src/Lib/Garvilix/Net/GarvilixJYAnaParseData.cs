@@ -594,7 +594,7 @@ namespace ALNOVIK.Garvilix.Common.Net
             }
         }
 
-        public List<string[]> GetGridValue(string gridKey, string spStr = "|")
+        public List<string[]> GetGridValue(string gridKey = "grid0", string spStr = "|")
         {
             try
             {
@@ -628,7 +628,7 @@ namespace ALNOVIK.Garvilix.Common.Net
             }
         }
 
-        public List<string[]> GetGridValueEX(string gridKey, string spStr = "|")
+        public List<string[]> GetGridValueEX(string gridKey = "grid0", string spStr = "|")
         {
             try
             {
