@@ -12,8 +12,8 @@ using ALNOVIK.Garvilix.Common.Help;
 using ALNOVIK.Garvilix.Common.Help.BuildData;
 using System.Threading.Tasks;
 using System.Diagnostics;
+using TraceLevel = ALNOVIK.Garvilix.Common.Help.TraceLevel;
 using System.Threading;
-using NotificationsExtensions;
 using Windows.Foundation;
 using Windows.System.Threading;
 using Windows.UI.Popups;
@@ -277,7 +277,7 @@ namespace ALNOVIK.Garvilix.Common.Net.Socket
         /// <summary>
         /// 所属的CNetClient连接
         /// </summary>
-        public ALNOVIK.Garvilix.Common.Net.Socket.CSession Parent { get; set; }
+        public ALNOVIK.Garvilix.Common.Net.CSession Parent { get; set; }
         #region Fields
         public string m_strIP = String.Empty;
         public string m_strPort = string.Empty;

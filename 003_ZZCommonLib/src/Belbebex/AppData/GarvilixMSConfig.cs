@@ -19,6 +19,7 @@ namespace ALNOVIK.Garvilix.Common.AppData
         IList<string> _gbkKeys;
         IList<string> _bindDataKeys;
         Dictionary<string,IList<string>> _bytesDataKeys;
+        string _rc4Key = string.Empty;
 
         static GarvilixMSConfig _instance = new GarvilixMSConfig();
         public static GarvilixMSConfig Instance
@@ -41,6 +42,8 @@ namespace ALNOVIK.Garvilix.Common.AppData
          public IList<string> UnicodeActions { get { if (_unicodeKeys == null) { _unicodeKeys = new List<string>(); } return _unicodeKeys; } }
          public IList<string> GBKActions { get { if (_gbkKeys == null) { _gbkKeys = new List<string>(); } return _gbkKeys; } }
         public IList<string> BindDataKeys { get { if (_bindDataKeys == null) { _bindDataKeys = new List<string>(); } return _bindDataKeys; } }
+        /// 服务器应答RC4解密的密钥（[Encrypt] RC4Key）
+        public string RC4Key { get { return _rc4Key; } }
 
         public Dictionary<string, IList<string>> BytesDataKeys
         {
@@ -196,6 +199,8 @@ namespace ALNOVIK.Garvilix.Common.AppData
 
             str = await pFile.GetString("CommParseKey", "BindData", "BinData|",true);
             _bindDataKeys = str.Split(new char[] { '|' }, StringSplitOptions.RemoveEmptyEntries).ToList();
+
+            _rc4Key = await pFile.GetString("Encrypt", "RC4Key", string.Empty, true);
         }
 
     }

@@ -150,7 +150,7 @@ namespace ALNOVIK.Garvilix.Common.Net
                 bconn = await Socket.ConnectAsync();
                 if (bconn)
                 {
-                    await SendAsync(BuildData.GarvilixHqBuildData.GetHqLogin());                    
+                    await SendAsync(ALNOVIK.Garvilix.Common.Help.BuildData.GarvilixHqBuildData.GetHqLogin());                    
                 }
                 bconn = await OnConnectAsync(bconn);
             }

@@ -32,6 +32,9 @@ namespace ALNOVIK.Garvilix.Common.Net
                 bool isSendSuccess = false;
                 bool bTrue = true;
 
+                //应答解析(2011)要用FormatReqAns.ini的配置，发送前等它加载完
+                await ALNOVIK.Garvilix.Common.AppData.GarvilixMSConfig.InitAsync();
+
                 if (!Socket.IsSockConnected())
                 {
                     bTrue = await ConnectAsync();

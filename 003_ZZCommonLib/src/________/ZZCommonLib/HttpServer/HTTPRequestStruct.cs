@@ -1,3 +1,4 @@
+using System.Collections;
 using Windows.Storage.Streams;
 
 namespace ALNOVIK.Garvilix.Common.HttpServer
