@@ -251,7 +251,7 @@ namespace ALNOVIK.Garvilix.Common.Draws
 					pTeachSeriesK.m_nDrawKStartPos = m_nKLineStartPos;
 					pTeachSeriesK.m_bIsZoomInOut = m_bIsZoomInOut;
 					pTeachSeriesK.SetDivide(m_nDecimal, m_nUnit);
-					GetMaxMin(pKLineDataObj, ALNOVIK.Garvilix.Common.RectValueType.nKLine, pTeachSeriesK);
+					GetMaxMin(pKLineDataObj, RectValueType.nKLine, pTeachSeriesK);
 					
 					GetMaxMin(m_pTime, RectValueType.nTime, pTeachSeriesK);
                     if (m_pDrawPanel.SeriesListMap.ContainsKey((int)ChartType.INDEX_UPCHART))
@@ -350,17 +350,17 @@ namespace ALNOVIK.Garvilix.Common.Draws
 				case RectValueType.nVolume:
 					pSeries.pVolume = ayValue;
                     AxisValue MaxMinValueV;
-					if (pSeries.RangeAxis.MaxMinValue == null)
+					if (pSeries.ValueAxis.MaxMinValue == null)
 					{
 						MaxMinValueV = new ALNOVIK.Garvilix.Common.Graphics.Axis.AxisValue();
 					}
 					else
 					{
-						MaxMinValueV = pSeries.RangeAxis.MaxMinValue;
+						MaxMinValueV = pSeries.ValueAxis.MaxMinValue;
 					}
 					MaxMinValueV.MaxValue = TechIndexHelper.GetMaxMinValue(ayValue, 0, ayValue.Length,0, 0,true);//处理最大值为0的情况
 					MaxMinValueV.MinValue = 0;
-					pSeries.RangeAxis.MaxMinValue = MaxMinValueV;
+					pSeries.ValueAxis.MaxMinValue = MaxMinValueV;
 					break;
 				default:
 					break;

@@ -7,6 +7,7 @@ using Windows.UI.Xaml.Media;
 using Windows.UI.Xaml.Shapes;
 using NotificationsExtensions;
 using ALNOVIK.Garvilix.Common.AppData;
+using ALNOVIK.Garvilix.Common.Draws;
 using ALNOVIK.Garvilix.Common.Help;
 using ALNOVIK.Garvilix.Common.Structs;
 using ALNOVIK.Garvilix.Common.Structs.Cashe;
@@ -22,6 +23,7 @@ namespace ALNOVIK.Garvilix.Common.Draw.HQFenshiBase
     {
         private GarvilixPanel m_pRealTimeDrawControl = null;
         private SelberelTSCashe m_pTSCashe = null;
+        private GarvilixDrawRealTime m_pDrawRealTime = new GarvilixDrawRealTime();    // 各市场五档等数据的绘制
 
         //最新价、涨幅、开盘价等TextBox的Margin.Y坐标
         private double RealTimeRowHeight = 5;
@@ -70,12 +72,13 @@ namespace ALNOVIK.Garvilix.Common.Draw.HQFenshiBase
             {
                 Type = 2;
             }
-            DrawGridNowDataForeignNew(Type);
-            DrawGridNowDataHKNew(Type);
-            DrawGridNowDataWPNew(Type);
-            DrawGridNowDataFuturesNew(Type);
-            DrawGridNowDataIndexNew(Type);
-            DrawGridNowDataStockNew(Type);
+            m_pDrawRealTime.SetDrawRect(m_pRealTimeDrawControl, m_pDataMgt.m_pWrapGridContainer);
+            m_pDrawRealTime.DrawGridNowDataForeignNew((byte)Type);
+            m_pDrawRealTime.DrawGridNowDataHKNew((byte)Type);
+            m_pDrawRealTime.DrawGridNowDataWPNew((byte)Type);
+            m_pDrawRealTime.DrawGridNowDataFuturesNew((byte)Type);
+            m_pDrawRealTime.DrawGridNowDataIndexNew((byte)Type);
+            m_pDrawRealTime.DrawGridNowDataStockNew((byte)Type);
         }
 
         //画实时数据

@@ -76,7 +76,7 @@ namespace ALNOVIK.Garvilix.Common.Draws
             DrawGridNowDataStockNew(stockType);
         }
 
-        private void DrawGridNowDataForeignNew(byte stocktype)
+        public virtual void DrawGridNowDataForeignNew(byte stocktype)
         {
             if (stocktype != (int)MarketDataSet.UK_Stk && stocktype != (int)MarketDataSet.N_Stk && stocktype != (int)MarketDataSet.ZJK_Stk)
                 return;

@@ -506,7 +506,7 @@ namespace ALNOVIK.Garvilix.UI.Views
             }
 
             pStockAsk.m_nSize = 0;
-            pStockAsk.m_nDay = (ushort)(pStockAsk.m_nDay * pStockAsk.m_nPeriodNum);
+            pStockAsk.m_nDay = (short)(pStockAsk.m_nDay * pStockAsk.m_nPeriodNum);
             pStockAsk.m_lBeginPosition = 0;
             pStockAsk.m_ciCode = pCodeInfo;
             return pStockAsk;
@@ -556,7 +556,7 @@ namespace ALNOVIK.Garvilix.UI.Views
             }
 
             pStockAsk.m_nSize = this.m_nKLineAskBeginPosition;
-            pStockAsk.m_nDay = (ushort)(pStockAsk.m_nDay * pStockAsk.m_nPeriodNum);
+            pStockAsk.m_nDay = (short)(pStockAsk.m_nDay * pStockAsk.m_nPeriodNum);
             if (pStockAsk.m_nDay > 0x7fff)
             {
                 pStockAsk.m_nDay = 200;
