@@ -101,6 +101,8 @@ namespace ALNOVIK.Garvilix.Common.StockData
             if (!UserStockData.ContainsKey(nGroupIndex)) return;
             foreach (UserStockItem item in addItems)
             {
+                //已在自选股中的不再重复添加
+                if (CheckUserStock(nGroupIndex, item)) continue;
                 UserStockData[nGroupIndex].Items.Add(item);
             }
         }

@@ -287,18 +287,7 @@ namespace ALNOVIK.Garvilix.Common.StockData
             UserStockItem saveItem = new UserStockItem(item);
             if (IsSurpportAsync())
             {
-                List<UserStockItem> list = new List<UserStockItem>();
-                list.Add(saveItem);
-                if (type == AddOrDelete.Delete)
-                {
-                    UserStockMgt.DeleteData(nGroupIndex, list);
-                }
-                else
-                {
-                    UserStockMgt.AddData(nGroupIndex, list);
-                }
-                UserStockMgt.SaveData(nGroupIndex);
-
+                //本地增删在服务器应答"47"时进行，此处只发请求，否则会做两次
                 GarvilixReqHqBuild pRequest = new GarvilixReqHqBuild(2003);
                 GarvilixJySendCashe sendData = pRequest.GetRequestAddorDelUserStockStr((int)type, saveItem.Code, nGroupIndex.ToString(), "47", 2003);
                 int reqno = CZZSystem.Instance.m_Reqno;
