@@ -54,7 +54,7 @@ namespace ALNOVIK.Garvilix.UI.Controls {
                         break;
                     }
                 case 2:
-                    SelectionBox popChild1 = new SelectionBox(GarvilixTechTrendParam.Instace.IndexItems);
+                    QuotaSelectBox popChild1 = new QuotaSelectBox(GarvilixTechTrendParam.Instace.IndexItems);
                     popChild1.OnTapped += OnSelectQuota;
                     PopupContainer.Child = popChild1;
                     break;

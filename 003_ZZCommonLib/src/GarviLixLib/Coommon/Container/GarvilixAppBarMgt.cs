@@ -5,7 +5,6 @@ using ALNOVIK.Garvilix.Common.CustomControls;
 using Windows.UI.Xaml.Media.Imaging;
 using Windows.UI;
 using Windows.UI.Xaml.Media;
-using ALNOVIK.Garvilix.Common.Framework;
 
 namespace ALNOVIK.Garvilix.Common.Container
 {
@@ -198,7 +197,7 @@ namespace ALNOVIK.Garvilix.Common.Container
         public AppBar AddBottomAppBarEx()
         {
             AppBar appbar = new AppBar();
-            GarvilixAppBottomBarContent content = new GarvilixAppBottomBarContent();    // 自定义内容
+            AppBottomBarContent content = new AppBottomBarContent();    // 自定义内容
             Button btn = new Button();
             btn.Style = Application.Current.Resources["AddAppBarButtonStyle"] as Style;
             content.AddLeftItem(btn);

@@ -5,19 +5,19 @@ using Windows.UI.Xaml.Input;
 using ALNOVIK.Garvilix.Common;
 using ALNOVIK.Garvilix.Common.AppData;
 
-namespace ALNOVIK.Garvilix.UI.Controls
+namespace ALNOVIK.Garvilix.Common.UserControls
 {
-    public sealed partial class SelectionBox : Page
+    public sealed partial class QuotaSelectBox : Page
     {
         public TappedEventHandler OnTapped;
         ObservableCollection<GarvilixTechIndexItem> IndexItems;
 
-        public SelectionBox()
+        public QuotaSelectBox()
         {
             this.InitializeComponent();
         }
 
-        public SelectionBox(ObservableCollection<GarvilixTechIndexItem> pIndexItems)
+        public QuotaSelectBox(ObservableCollection<GarvilixTechIndexItem> pIndexItems)
         {
             this.InitializeComponent();
 
