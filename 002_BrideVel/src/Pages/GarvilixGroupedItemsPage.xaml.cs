@@ -1,0 +1,78 @@
+using System;
+using System.Collections.Generic;
+using Windows.UI.Xaml.Controls;
+using ALNOVIK.Garvilix.Common.AppData;
+using ALNOVIK.Garvilix.Common.Container;
+using ALNOVIK.Garvilix.Common.Help;
+using ALNOVIK.Garvilix.Common.InterFace;
+using ALNOVIK.Garvilix.Common.ViewModel;
+using ALNOVIK.Garvilix.UI.Pages.Base;
+
+namespace ALNOVIK.Garvilix.UI.Pages
+{
+    /// <summary>
+    /// 首页：显示 NineCellList.ini 的九宫格分组，点击项发送其功能号
+    /// </summary>
+    public sealed partial class GarvilixGroupedItemsPage : GarvilixCommonPage
+    {
+        /// <summary>
+        /// 委托交易分组的ID（与顶栏“交易”按钮的功能号相同）
+        /// </summary>
+        private const string Def_JyGroupId = "3783";
+
+        public GarvilixGroupedItemsPage()
+        {
+            this.InitializeComponent();
+            GarvilixAppBarMgt.Instance.CurrectPage = this;
+            GarvilixAppBarMgt.Instance.AddTopAppBar(GarvilixAppBarID.FirstPageTopBar, OnBottomBarClick);
+        }
+
+        /// <summary>
+        /// 读取九宫格分组并绑定
+        /// </summary>
+        /// <param name="navigationParameter">分组集合的ID："AllGroups"</param>
+        /// <param name="pageState">以前保存的状态</param>
+        protected override async void LoadState(Object navigationParameter, Dictionary<String, Object> pageState)
+        {
+            Groups pGroups = GroupsFactory.GetGroups();
+            await Groups.ReadNineCell(pGroups);
+            //交易页左侧的功能列表取自委托交易分组
+            CZZSystem.Instance.m_JyNineCell = pGroups.GetGroup(Def_JyGroupId);
+            this.DefaultViewModel["Groups"] = pGroups.GetGroups((String)navigationParameter);
+        }
+
+        /// <summary>
+        /// 点击九宫格项：发送其功能号，交易功能带上交易分组
+        /// </summary>
+        private void ItemView_ItemClick(object sender, ItemClickEventArgs e)
+        {
+            Item pItem = e.ClickedItem as Item;
+            if (pItem == null)
+            {
+                return;
+            }
+
+            int nAction = GarvilixConverter.StringToInt32(pItem.UniqueId, 0);
+            Object param = null;
+            Group pJyGroup = CZZSystem.Instance.m_JyNineCell as Group;
+            if (3783 == nAction)
+            {
+                param = new GarvilixSplitCommand()
+                {
+                    Id = 3803,
+                    Param = pJyGroup,
+                };
+            }
+            else if (pJyGroup != null && pJyGroup.Items.Contains(pItem))
+            {
+                param = new GarvilixSplitCommand()
+                {
+                    Id = nAction,
+                    Param = pJyGroup,
+                };
+            }
+
+            MenuMsg(nAction, param);
+        }
+    }
+}
