@@ -1,14 +1,63 @@
+using ALNOVIK.Garvilix.Common.AppData;
 using ALNOVIK.Garvilix.Common.Help;
+using ALNOVIK.Garvilix.Common.Structs;
 using Windows.UI;
 using Xunit;
 
 namespace Garvilix.Tests
 {
     /// <summary>
-    /// 应答中的 GBK 文本、SystemSet.ini 的颜色、交易表单的价格与数量检查
+    /// 行情列表的价格与成交量文本、应答中的 GBK 文本、SystemSet.ini 的颜色、交易表单的价格与数量检查
     /// </summary>
     public class FormatAndCheckTests
     {
+        // ViewDrawIndexContainer.DRAWTEXT_NO_PLUS | DRAWTEXT_NO_SUB, DRAWTEXT_ADD_Percent
+        private const int PriceFlag = 1 | 2;
+        private const int PercentFlag = 4;
+
+        /// <summary>
+        /// 如 ReportItems.OnRTShow: 现价按价格单位和小数位, 总手按每手股数, 过万加 "万"
+        /// </summary>
+        [Theory]
+        [InlineData((ushort)0x1101, "600000", 10000, 10236, 123456700L, "10.24", "123.46万")]   // 沪A股票: 2位小数, 100股一手
+        [InlineData((ushort)0x1100, "1A0001", 3100000, 3123456, 98765432L, "3123.46", "9876.54万")] // 上证指数: 成交量已按手计
+        [InlineData((ushort)0x1104, "510050", 2300, 2345, 876500L, "2.345", "8765")]           // 沪基金: 3位小数
+        [InlineData((ushort)0x8100, "USDJPY", 1103456, 1105678, 0L, "110.57", "0")]           // 外汇: 价格单位10000, 小数位按昨收
+        public void ListRowPriceAndVolumeText(ushort nCodeType, string strCode, int nPrevClose, long lNewPrice, long lTotal, string strPrice, string strTotalHand)
+        {
+            CodeInfo pCode = new CodeInfo() { m_cCodeType = nCodeType, m_cCode = strCode };
+            int nUnit = CZZSystem.GetStockPriceUnit(nCodeType);
+            short nDecimal = CZZSystem.GetStockPriceDecimal(pCode, nPrevClose);
+
+            Assert.Equal(strPrice, CZZSystem.LongToString(lNewPrice, nPrevClose, nUnit, nDecimal, PriceFlag));
+
+            int nHand = CZZSystem.GetStockHand(pCode, 0);
+            float fHand = lTotal / nHand;
+            string strHand = fHand >= 10000 ? GarvilixConverter.convertToStringHandEx(fHand, 10000, 2) + "万" : GarvilixConverter.convertToStringHandEx(fHand, 1, 0);
+            Assert.Equal(strTotalHand, strHand);
+        }
+
+        [Fact]
+        public void RiseRatioAndSwingCarryTheirSign()
+        {
+            ushort nCodeType = 0x1101;
+            int nPrevClose = 10000;
+            int nUnit = CZZSystem.GetStockPriceUnit(nCodeType);
+            short nDecimal = CZZSystem.GetStockPriceDecimal(nCodeType, nPrevClose);
+
+            // 涨幅: (现价-昨收)*100, 以昨收为单位, 上涨加 "+"
+            long lRise = (10236 - nPrevClose) * 100;
+            Assert.Equal("+2.36", CZZSystem.LongToString(lRise, 0, nPrevClose, CZZSystem.CheckCapRatioDecimal(nDecimal), PercentFlag));
+            long lFall = (9845 - nPrevClose) * 100;
+            Assert.Equal("-1.55", CZZSystem.LongToString(lFall, 0, nPrevClose, CZZSystem.CheckCapRatioDecimal(nDecimal), PercentFlag));
+            // 涨跌: 不加 "+", 下跌带 "-", 平盘为 0
+            Assert.Equal("0.24", CZZSystem.LongToString((long)(10236 - nPrevClose), 0, nUnit, nDecimal, 0));
+            Assert.Equal("-0.16", CZZSystem.LongToString((long)(9845 - nPrevClose), 0, nUnit, nDecimal, 0));
+            Assert.Equal("0.00", CZZSystem.LongToString(0L, 0, nUnit, nDecimal, PercentFlag));
+            // 五档委比无数据时单位为0: 显示 0 而不是非数字
+            Assert.Equal("0.00", CZZSystem.LongToString(0L, 0, 0, 2));
+        }
+
         // "浦发银行" 的 GBK 编码: 浦 C6D6, 发 B7A2, 银 D2F8, 行 D0D0
         private static readonly byte[] m_ayGbkName = { 0xC6, 0xD6, 0xB7, 0xA2, 0xD2, 0xF8, 0xD0, 0xD0 };
 
