@@ -14,6 +14,7 @@ namespace ALNOVIK.Garvilix.Common.Net
     {
         public byte[] m_recvAllBuffer;
         public int m_recvAddedSize;
+        public DataHeadJy m_recvHead;
 
         public CJySession()
         {
@@ -89,6 +90,7 @@ namespace ALNOVIK.Garvilix.Common.Net
                     m_recvAllBuffer = null;
                     m_recvAllBuffer = new byte[headRecv.Length];
                     m_recvAddedSize = recvBytes.Length - nIndex;
+                    m_recvHead = headRecv;
 
                     if (headRecv.Length == recvBytes.Length - nIndex)
                     {
@@ -153,7 +155,7 @@ namespace ALNOVIK.Garvilix.Common.Net
 
                 //Ö±½Ó½âÎö
                 AsyncNetEventArgs e = null;
-                e = new AsyncNetEventArgs(m_recvAllBuffer, headRecv);
+                e = new AsyncNetEventArgs(m_recvAllBuffer, m_recvHead);
                 OnRecieved(e);
                 m_recvAllBuffer = null;
 
