@@ -259,7 +259,7 @@ namespace ALNOVIK.Garvilix.Common.AppData
                     CZZSystem.Instance.m_JyIpList += s.Trim() + "|";
                 }
             }
-            ALNOVIK.Garvilix.Common.Storage.ZZGarvilixXmlFile xmlFile = new ALNOVIK.Garvilix.Common.Storage.ZZGarvilixXmlFile();
+            ALNOVIK.Garvilix.Common.Storage.TelbeDorXmlFile xmlFile = new ALNOVIK.Garvilix.Common.Storage.TelbeDorXmlFile();
             xmlFile.SetBaseStorageFolder(TelbeDorFileResource.EGarvilixBaseStorageFolder.LocalFolder);
             xmlFile.SetFileName("GarvilixCfg.xml");
             await xmlFile.OpenStorageFileAsync(true);
@@ -324,7 +324,7 @@ namespace ALNOVIK.Garvilix.Common.AppData
 
         public static async Task SaveMarketMenu(string strValue)
         {
-            TelbeDorIniFile objIniFile = new ALNOVIK.Garvilix.Common.Storage.ZZGarvilixIniFile();
+            TelbeDorIniFile objIniFile = new ALNOVIK.Garvilix.Common.Storage.TelbeDorIniFile();
             objIniFile.SetBaseStorageFolder(TelbeDorFileResource.EGarvilixBaseStorageFolder.LocalFolder);
             objIniFile.SetFileName("MarketMemu.ini");
             await objIniFile.OpenStorageFileAsync(true);
@@ -521,7 +521,7 @@ namespace ALNOVIK.Garvilix.Common.AppData
 
         public static async Task InitMarket()
         {
-            TelbeDorIniFile iniFile = new ALNOVIK.Garvilix.Common.Storage.ZZGarvilixIniFile();
+            TelbeDorIniFile iniFile = new ALNOVIK.Garvilix.Common.Storage.TelbeDorIniFile();
             iniFile.SetBaseStorageFolder(TelbeDorFileResource.EGarvilixBaseStorageFolder.LocalFolder);
             iniFile.SetFileName("MarketMemu.ini");
             await iniFile.OpenStorageFileAsync(true);
@@ -554,7 +554,7 @@ namespace ALNOVIK.Garvilix.Common.AppData
             }
         }
         #region 格式化数据
-        public static string LongToString(long lData, int lClose, int lUnit, int nDecimal)
+        public static string LongToString(long lData, int lClose, int lUnit, int nDecimal = 0)
         {
             return ALNOVIK.Garvilix.Common.Help.TechTrend.TechTrendComm.LongToString((float)lData, lClose, (long)lUnit, nDecimal, 0);
         }
@@ -746,7 +746,7 @@ namespace ALNOVIK.Garvilix.Common.AppData
             return -1;
         }
 
-        public static short GetStockPriceDecimal(CodeInfo pCode, int lPrevClose)
+        public static short GetStockPriceDecimal(CodeInfo pCode, int lPrevClose = 0)
         {
             if (pCode == null) return 2;
             if (CZZHsStruct.MakeMarket(pCode.m_cCodeType) == 4096)
