@@ -250,7 +250,7 @@ namespace ALNOVIK.Garvilix.UI.Views
                 return;
             }
 
-            if (this.PoridType == 0)
+            if (type == 0)
             {
                 ////保存现在分时图的指标信息
                 this.CurDrawObj = this.GetTrendObj();

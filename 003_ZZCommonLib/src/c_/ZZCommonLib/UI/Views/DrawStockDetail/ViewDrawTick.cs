@@ -155,12 +155,12 @@ namespace ALNOVIK.Garvilix.Common.Draw.Views
                 double dHand;
                 if (i == 0)
                 {
-                    dHand = GarvilixConverter.convertToDoubleHandEx(pStockTickData[i].m_lCurrent, nHand);
+                    dHand = GarvilixConverter.convertToDoubleHandEx(pStockTickData[i].m_lCurrent, nHand, 0);
                     strValue = dHand.ToString();
                 }
                 else
                 {
-                    dHand = GarvilixConverter.convertToDoubleHandEx(pStockTickData[i].m_lCurrent - pStockTickData[i - 1].m_lCurrent, nHand);
+                    dHand = GarvilixConverter.convertToDoubleHandEx(pStockTickData[i].m_lCurrent - pStockTickData[i - 1].m_lCurrent, nHand, 0);
                     strValue = dHand.ToString();
                 }
 
