@@ -58,6 +58,19 @@ namespace Garvilix.Tests
             Assert.Equal("0.00", CZZSystem.LongToString(0L, 0, 0, 2));
         }
 
+        /// <summary>
+        /// 分时图的横轴点数取自市场类型的交易分钟数(CDrawBase、CFenshiAnalysis)
+        /// </summary>
+        [Theory]
+        [InlineData((ushort)0x1101, 240)]   // 沪A: 9:30-11:30, 13:00-15:00
+        [InlineData((ushort)0x2100, 330)]   // 港股: 9:30-12:00, 13:00-16:00
+        public void TradingMinutesComeFromTheMarketType(ushort nCodeType, int nMinutes)
+        {
+            StockType pType = CZZSystem.GetStockType(nCodeType);
+
+            Assert.Equal(nMinutes, (int)pType.m_nTotalTime);
+        }
+
         // "浦发银行" 的 GBK 编码: 浦 C6D6, 发 B7A2, 银 D2F8, 行 D0D0
         private static readonly byte[] m_ayGbkName = { 0xC6, 0xD6, 0xB7, 0xA2, 0xD2, 0xF8, 0xD0, 0xD0 };
 
