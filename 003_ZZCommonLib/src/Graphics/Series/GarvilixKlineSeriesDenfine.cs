@@ -20,8 +20,13 @@ namespace ALNOVIK.Garvilix.Common.Graphics.Series
     /// <summary>
     /// K线图序列定义
     /// </summary>
-    class GarvilixKlineSeriesDenfine
+    class GarvilixKlineSeriesDenfine : GarvilixSeriesDenfine
     {
         ObservableCollection<KlineSeriesItem> ItemSource = new ObservableCollection<KlineSeriesItem>();
+
+        public override void Draw(GarvilixDraw pDc, GarvilixSeries series)
+        {
+            series.DrawKLine(pDc, series.m_nDrawKStartPos, series.m_nDrawKEndPos);
+        }
     }
 }
