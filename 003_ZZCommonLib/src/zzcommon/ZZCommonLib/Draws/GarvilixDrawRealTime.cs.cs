@@ -19,13 +19,15 @@ namespace ALNOVIK.Garvilix.Common.Draws
         public void DrawGridNowData(byte stockType)
         {
             m_pRealTimeDrawControl.Children.Clear();
+            m_pRealTimeDrawControl.Width = 220;
+            m_pRealTimeDrawControl.Height = 320;
             int nTextCx = 1000;
             int nDecimal = m_pRealTimeData.Decimal;
             int nPreClose = m_pRealTimeData.PreClose;
             Grid pGrid = new Grid();
 
             DrawPrice("最新：", m_pRealTimeData.NewPrice, nPreClose, nTextCx, nDecimal, pGrid, 0, 0);
-            DrawPrice("昨收：", nPreClose, nPreClose, nTextCx, nDecimal, pGrid, 0, 1);
+            DrawPrice("昨收：", nPreClose, nPreClose, nTextCx, nDecimal, pGrid, 1, 0);
 
             //涨跌、涨幅
             string strValue = GarvilixString._GarvilixCommunity_NoNumberString;
@@ -36,13 +38,13 @@ namespace ALNOVIK.Garvilix.Common.Draws
                 strValue = CZZSystem.LongToString((long)m_pRealTimeData.NewPrice - nPreClose, 0, nTextCx, nDecimal);
                 strRatio = CZZSystem.LongToString((float)((m_pRealTimeData.NewPrice - (double)nPreClose) * 100 / nPreClose), 0, 1, 2) + GarvilixString._GarvilixCommunity_PercentString;
             }
-            DrawRealTime("涨跌：", strValue, clr, pGrid, 1, 0);
-            DrawRealTime("涨幅：", strRatio, clr, pGrid, 1, 1);
+            DrawRealTime("涨跌：", strValue, clr, pGrid, 2, 0);
+            DrawRealTime("涨幅：", strRatio, clr, pGrid, 3, 0);
 
-            DrawPrice("开盘：", m_pRealTimeData.OpenPrice, nPreClose, nTextCx, nDecimal, pGrid, 2, 0);
-            DrawPrice("均价：", m_pRealTimeData.AvgPrice, nPreClose, nTextCx, nDecimal, pGrid, 2, 1);
-            DrawPrice("最高：", m_pRealTimeData.MaxPrice, nPreClose, nTextCx, nDecimal, pGrid, 3, 0);
-            DrawPrice("最低：", m_pRealTimeData.MinPrice, nPreClose, nTextCx, nDecimal, pGrid, 3, 1);
+            DrawPrice("开盘：", m_pRealTimeData.OpenPrice, nPreClose, nTextCx, nDecimal, pGrid, 4, 0);
+            DrawPrice("均价：", m_pRealTimeData.AvgPrice, nPreClose, nTextCx, nDecimal, pGrid, 5, 0);
+            DrawPrice("最高：", m_pRealTimeData.MaxPrice, nPreClose, nTextCx, nDecimal, pGrid, 6, 0);
+            DrawPrice("最低：", m_pRealTimeData.MinPrice, nPreClose, nTextCx, nDecimal, pGrid, 7, 0);
             m_pRealTimeDrawControl.Children.Add(pGrid);
 
             //加删自选股
@@ -53,7 +55,7 @@ namespace ALNOVIK.Garvilix.Common.Draws
             pAddButton.MyButtonHeight = 60;
             pAddButton.MyImageSource = bIsUserStock ? "ms-appx:///GarvilixData/Images/Details/DelStock-big.png" : "ms-appx:///GarvilixData/Images/Details/AddStock-big.png";
             pAddButton.Tag = bIsUserStock;
-            pAddButton.Margin = new Thickness(300, 10, 0, 0);
+            pAddButton.Margin = new Thickness(10, 255, 0, 0);
             pAddButton.Tapped += OnAddUserStockButtonTap;
             m_pRealTimeDrawControl.Children.Add(pAddButton);
         }
