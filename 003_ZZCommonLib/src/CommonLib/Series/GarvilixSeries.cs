@@ -1905,8 +1905,8 @@ namespace ALNOVIK.Garvilix.Common.Graphics.Series
             this.m_nDrawKEndPos += this.m_nHoriCellNum;
             if (this.m_nDrawKEndPos > pKData.Length)
             {
-                this.m_nDrawKStartPos = this.m_nHoriCellNum;
-                this.m_nDrawKEndPos = pKData.Length - this.m_nHoriCellNum;
+                this.m_nDrawKStartPos = pKData.Length - this.m_nHoriCellNum;
+                this.m_nDrawKEndPos = pKData.Length;
                 return false;
             }
             return true;
