@@ -244,8 +244,14 @@ namespace ALNOVIK.Garvilix.Common.Graphics.Analaysis
                         break;
                     }
                 case 1686://wvad
-                    
-                    break;
+                    {
+                        for (i = 0; i < pTechObj.m_nCurves; i++)
+                        {
+                            GetMaxMinValue(pTechObj.m_ppCurveValue[i], nStart, nEnd, ref vale.MaxValue, ref vale.MinValue);
+                        }
+                        pSeries.SetDivide(2, 2);
+                        break;
+                    }
                 case 1687://rsi
                     {
                         pSeries.SetDivide(2, 2);
@@ -400,7 +406,13 @@ namespace ALNOVIK.Garvilix.Common.Graphics.Analaysis
                         break;
                     }
                 case 1686://wvad
-                    break;
+                    {
+                        for (int i = 0; i < pTechObj.m_nCurves; i++)
+                        {
+                            GetMaxMinValue(pTechObj.m_ppCurveValue[i], nStart, nEnd, ref lOldMaxValue, ref lOldMinValue);
+                        }
+                        break;
+                    }
                 case 1687://rsi
                     {
                         for (int i = 0; i < pTechObj.m_nCurves; i++)
