@@ -454,9 +454,10 @@ namespace ALNOVIK.Garvilix.Common.Draw
             {
                 m_pValueText = new TextBlock();
             }
-            else if (pDC.Children.Contains(m_pValueText))
+            Panel pParent = m_pValueText.Parent as Panel;
+            if (pParent != null)
             {
-                pDC.Children.Remove(m_pValueText);
+                pParent.Children.Remove(m_pValueText);
             }
             m_pTechObj.DrawExplainTextNew(pDC, m_pValueText, m_rectValue, nPos, GetShowDiv(), GetShowDecimal(), this);
         }
