@@ -410,7 +410,7 @@ namespace ALNOVIK.Garvilix.UI.Pages
                         l_stockDetailItem.m_pStockUserInfo.m_ciStockCode.m_cCodeType = item.CodeType;
                         l_stockDetailGroup.Items.Add(l_stockDetailItem);
                     }
-                    this.Frame.Navigate(typeof(GarvilixItemsDetailPage), l_stockDetailGroup);                    
+                    this.Frame.Navigate(typeof(GarvilixTrendPage), l_stockDetailGroup);                    
                 }
             });
         }

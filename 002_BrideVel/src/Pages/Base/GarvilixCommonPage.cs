@@ -33,6 +33,8 @@ namespace ALNOVIK.Garvilix.UI.Pages.Base
         #endregion
         public GarvilixCommonPage()
         {
+            m_pPopupContainer = new GarvilixPopupContainer();
+            SizeChanged += OnSizeChanged;
         }
 
         #region 公有方法
@@ -161,7 +163,7 @@ namespace ALNOVIK.Garvilix.UI.Pages.Base
                     break;
 
                 case 3702: // 公司资料
-                    type = typeof(GarvilixWebViewPage);
+                    type = typeof(GarvilixWebViewFullPage);
                     break;
 
                 case 3401: //走势

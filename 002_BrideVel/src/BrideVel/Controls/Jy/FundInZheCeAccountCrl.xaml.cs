@@ -197,31 +197,24 @@ namespace ALNOVIK.Garvilix.UI.Controls.Jy
         #region UI控件事件
         public event AsyncPopupEventHandler Closed;
 
-        [System.Diagnostics.DebuggerNonUserCode()]
         [System.CodeDom.Compiler.GeneratedCode("Microsoft.Windows.UI.Xaml.Build.Tasks", " 4.0.0.0")]
         [global::System.Runtime.CompilerServices.CompilerGenerated()]
         private global::Windows.UI.Xaml.Media.Animation.Storyboard ShowMessageStoryboard;
-        [System.Diagnostics.DebuggerNonUserCode()]
         [System.CodeDom.Compiler.GeneratedCode("Microsoft.Windows.UI.Xaml.Build.Tasks", " 4.0.0.0")]
         [global::System.Runtime.CompilerServices.CompilerGenerated()]
         private global::Windows.UI.Xaml.Controls.Border MessageBoder;
-        [System.Diagnostics.DebuggerNonUserCode()]
         [System.CodeDom.Compiler.GeneratedCode("Microsoft.Windows.UI.Xaml.Build.Tasks", " 4.0.0.0")]
         [global::System.Runtime.CompilerServices.CompilerGenerated()]
         private global::Windows.UI.Xaml.Controls.TextBlock MessageTextBlock;
-        [System.Diagnostics.DebuggerNonUserCode()]
         [System.CodeDom.Compiler.GeneratedCode("Microsoft.Windows.UI.Xaml.Build.Tasks", " 4.0.0.0")]
         [global::System.Runtime.CompilerServices.CompilerGenerated()]
         private global::Windows.UI.Xaml.Controls.Grid BackgroundGird;
-        [System.Diagnostics.DebuggerNonUserCode()]
         [System.CodeDom.Compiler.GeneratedCode("Microsoft.Windows.UI.Xaml.Build.Tasks", " 4.0.0.0")]
         [global::System.Runtime.CompilerServices.CompilerGenerated()]
         private global::Windows.UI.Xaml.Controls.Button backButton;
-        [System.Diagnostics.DebuggerNonUserCode()]
         [System.CodeDom.Compiler.GeneratedCode("Microsoft.Windows.UI.Xaml.Build.Tasks", " 4.0.0.0")]
         [global::System.Runtime.CompilerServices.CompilerGenerated()]
         private global::Windows.UI.Xaml.Controls.TextBlock PageTitle;
-        [System.Diagnostics.DebuggerNonUserCode()]
         [System.CodeDom.Compiler.GeneratedCode("Microsoft.Windows.UI.Xaml.Build.Tasks", " 4.0.0.0")]
         private bool _contentLoaded;
 

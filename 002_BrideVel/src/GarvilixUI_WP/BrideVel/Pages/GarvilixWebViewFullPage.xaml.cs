@@ -74,6 +74,8 @@ namespace ALNOVIK.Garvilix.UI.Pages
             else
             {
                 string aUri = e.Parameter as string;
+                string[] aF9F10 = e.Parameter as string[];  // F9/F10、公司资料: {"F9"|"F10", url, 名称, 代码}
+                if (aF9F10 != null && aF9F10.Length > 1) aUri = aF9F10[1];
                 if (!string.IsNullOrWhiteSpace(aUri))
                 {
                     WebViewFull.Navigate(new Uri(aUri));

@@ -811,7 +811,7 @@ namespace ALNOVIK.Garvilix.UI.Pages
                     {
                         break;
                     }
-                    pageType = typeof(GarvilixWebViewPage);
+                    pageType = typeof(GarvilixWebViewFullPage);
                     string fnineLocation = CZZSystem.GetFnineUrlNew(m_pStockUserInfo);
 
                     if (string.IsNullOrWhiteSpace(fnineLocation))
@@ -829,7 +829,7 @@ namespace ALNOVIK.Garvilix.UI.Pages
                     {
                         break;
                     }
-                    pageType = typeof(GarvilixWebViewPage);
+                    pageType = typeof(GarvilixWebViewFullPage);
                     string location = CZZSystem.GetFTenUrlNew(m_pStockUserInfo);
 
                     if (string.IsNullOrWhiteSpace(location))

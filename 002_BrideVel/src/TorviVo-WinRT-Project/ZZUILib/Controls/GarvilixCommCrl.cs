@@ -17,6 +17,13 @@ namespace ALNOVIK.Garvilix.UI.Controls.Base
         protected ALNOVIK.Garvilix.Common.CustomControls.AppBottomBarContent BottomBarcontent;
         private GarvilixPopupContainer m_pPopupContainer;
 
+        protected GarvilixCommCrl()
+        {
+            Loaded += OnLoaded;
+            Unloaded += OnUnloaded;
+            SizeChanged += OnSizeChanged;
+        }
+
         protected virtual void OnLoaded(object sender, RoutedEventArgs e)
         {
         }

@@ -49,7 +49,7 @@ namespace ALNOVIK.Garvilix.UI.Controls {
                     {
                         SelectMarketMenuDialog popChild = new SelectMarketMenuDialog();
                         popChild.Closed += ClosePopupChild;
-                        popChild.OnSelectMarket = OnSelectMarket;
+                        popChild.OnSelectMarket = OnSelectMarket ?? ((sender, e) => ClosePopupChild(sender, new AsyncPopupEventArgs(PopupState.InOutAcion, e.ClickedItem)));
                         PopupContainer.Child = popChild;
                         break;
                     }
@@ -66,6 +66,7 @@ namespace ALNOVIK.Garvilix.UI.Controls {
                     break;
                 case 3801:
                 case 4401:
+                case 4201:
                     {
                         GarvilixJyLoginDialog popChild = new GarvilixJyLoginDialog(childGUID, PopupState.InOutAcion, PopupState.ActionState);
                         popChild.Closed += ClosePopupChild;

@@ -131,7 +131,7 @@ namespace ALNOVIK.Garvilix.UI.Controls
             GarvilixReqFutureBuild reqFutureBuild = new GarvilixReqFutureBuild();
             String aAccountType = String.Empty;
             SafeTypeIndex aSafeType;
-            if (this.m_pBindData == null && this.m_pBindData.SafeTypeData == null ||
+            if (this.m_pBindData == null || this.m_pBindData.SafeTypeData == null ||
                 this.m_pBindData.SafeTypeData.Count < 1 ||
                 this.m_pBindData.SafeTypeSelectIndex < 0 ||
                 this.m_pBindData.SafeTypeSelectIndex >= this.m_pBindData.SafeTypeData.Count)

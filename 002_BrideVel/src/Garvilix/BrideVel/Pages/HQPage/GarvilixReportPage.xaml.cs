@@ -324,7 +324,7 @@ namespace ALNOVIK.Garvilix.UI.Pages.HQPage
 				pItem.m_pStockUserInfo = item.m_pStockUserInfo;
 				pItemDetail.Items.Add(pItem);
 			}
-            this.Frame.Navigate(typeof(GarvilixItemsDetailPage), pItemDetail);
+            this.Frame.Navigate(typeof(GarvilixTrendPage), pItemDetail);
 		}
 
 		/// <summary>

@@ -241,7 +241,7 @@ namespace ALNOVIK.Garvilix.UI.Pages
             {
                 case 1406:
                 {
-                    pagetype = typeof (GarvilixWebViewPage);
+                    pagetype = typeof (GarvilixWebViewFullPage);
                     string strUrl = CZZSystem.GetFnineUrlNew(pstock);
 
                     if (string.IsNullOrWhiteSpace(strUrl))
@@ -258,7 +258,7 @@ namespace ALNOVIK.Garvilix.UI.Pages
                 }
                 case 1407:
                 {
-                    pagetype = typeof (GarvilixWebViewPage);
+                    pagetype = typeof (GarvilixWebViewFullPage);
 
                     string strUrl = CZZSystem.GetFTenUrlNew(pstock);
 

@@ -4,7 +4,6 @@ using System.Collections.ObjectModel;
 using ALNOVIK.Garvilix.Common.AppData;
 using ALNOVIK.Garvilix.Common.Help;
 using ALNOVIK.Garvilix.Common.StockData;
-using ALNOVIK.Garvilix.UI.Controls;
 
 
 namespace ALNOVIK.Garvilix.Common.ViewModel

@@ -5,7 +5,6 @@ using ALNOVIK.Garvilix.Common.AppData;
 using ALNOVIK.Garvilix.Common.Help;
 using ALNOVIK.Garvilix.Common.Storage;
 using ALNOVIK.Garvilix.Common.Structs;
-using ALNOVIK.Garvilix.UI.Controls;
 
 namespace ALNOVIK.Garvilix.Common.ViewModel
 {
