@@ -18,9 +18,9 @@ namespace ALNOVIK.Garvilix.UI.Pages
     public sealed partial class GarvilixNotifyCenterPage : GarvilixCommonPage
     {
         //公告应答的列：编号、标题、内容（与资讯 InfoItemGroup 的 IdIndex/ContentIndex 同序）
-        public static int IdIndex = 0;
-        public static int TitleIndex = 1;
-        public static int ContentIndex = 2;
+        private static int IdIndex = 0;
+        private static int TitleIndex = 1;
+        private static int ContentIndex = 2;
 
         private NotifyGroup m_pNotifyGroup = new NotifyGroup();
         private NotifySection m_pCurSection;//当前请求公告的栏目，null 为请求栏目列表
@@ -90,7 +90,7 @@ namespace ALNOVIK.Garvilix.UI.Pages
         /// <summary>
         /// 应答行填入通知中心：无当前栏目时为栏目列表，否则为该栏目下的公告
         /// </summary>
-        public static void FillItems(NotifyGroup pGroup, NotifySection pSection, List<string[]> aRows)
+        private static void FillItems(NotifyGroup pGroup, NotifySection pSection, List<string[]> aRows)
         {
             var pItems = pSection == null ? pGroup.Items : pSection.SectionItems;
             pItems.Clear();
