@@ -69,6 +69,7 @@ namespace ALNOVIK.Garvilix.UI.Controls.Jy
                     this.SendQueryData(this.m_nActionNum);
                     break;
                 default:
+                    base.OnMenuMsg(nID);
                     break;
             }
 
@@ -107,7 +108,8 @@ namespace ALNOVIK.Garvilix.UI.Controls.Jy
                         strType = this.pContent.PasswordTypeGroup[this.pContent.SelectIndex].PasswordTypeValue;
                         strOld = this.pContent.OldPasswordValue;
                         strNew = this.pContent.NewPasswordValue;
-                        pqihuo.GetModifyPassWord(CZZSystem.Instance.m_FutureJyAccount, strType, strOld, strNew, "173", 2003);
+                        pRzrqData.GetModifyPassWord(CZZSystem.Instance.m_RZRQJyAccount, strType, strOld, strNew, "432", 2003);
+                        await this.JySessionMgt.SendDataAsync(pRzrqData.m_sRequestData, true);
 
                         break;
                 }

@@ -395,6 +395,12 @@ namespace ALNOVIK.Garvilix.UI.Pages
                     this.m_strFundCode = String.Empty;
                     break;
 
+                case 4023:
+                    this.contentViewGrid.Children.Clear();
+                    FundRiskLevelCrl pFundRiskLevelCrl = new FundRiskLevelCrl("", nActionNum);
+                    this.contentViewGrid.Children.Add(pFundRiskLevelCrl);
+                    break;
+
                 case 4009:
                 case 4011:
                 case 4308:
@@ -458,6 +464,7 @@ namespace ALNOVIK.Garvilix.UI.Pages
                     this.contentViewGrid.Children.Clear();
                     BJHGTradeCrl pBJHGTrade = new BJHGTradeCrl("", nActionNum, this.m_strBJHGCode);
                     this.contentViewGrid.Children.Add(pBJHGTrade);
+                    this.m_strBJHGCode = String.Empty;
                     break;
 
                 case 4007:

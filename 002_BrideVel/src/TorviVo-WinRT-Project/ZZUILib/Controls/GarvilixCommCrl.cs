@@ -188,6 +188,16 @@ namespace ALNOVIK.Garvilix.UI.Controls.Base
                         }
                     }
                     break;
+                case 3793:
+                    {
+                        //如果未登录--如果已登录则不处理
+                        if (!CZZSystem.Instance.m_isLoginFuture)
+                        {
+                            PopupContainer.PopupClosed += OnPopupClose;
+                            PopupContainer.OpenAsync(4201, nID, null);
+                        }
+                    }
+                    break;
             }
         }
 

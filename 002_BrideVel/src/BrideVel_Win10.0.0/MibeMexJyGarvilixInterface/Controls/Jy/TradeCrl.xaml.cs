@@ -131,8 +131,6 @@ namespace ALNOVIK.Garvilix.UI.Controls.Jy
                     QueryStockData(m_nActionNum);
                 }
             }
-
-            m_bCanStockChanged = !m_bCanStockChanged;
         }
 
         /// <summary>

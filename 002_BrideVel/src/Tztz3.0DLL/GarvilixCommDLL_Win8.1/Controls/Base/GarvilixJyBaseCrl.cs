@@ -214,6 +214,7 @@ namespace ALNOVIK.Garvilix.UI.Controls.Base
                                             case 4227:
                                             case 4228:
                                             case 4229:
+                                                CZZSystem.Instance.m_isLoginFuture = false;
                                                 this.OnMenuMsg(3793);
                                                 break;
 

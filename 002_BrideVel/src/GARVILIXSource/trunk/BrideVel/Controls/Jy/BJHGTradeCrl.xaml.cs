@@ -56,7 +56,7 @@ namespace ALNOVIK.Garvilix.UI.Controls.Jy
                     {
                         m_pBindData.StockCode = strCode;
                         m_strCode = strCode;
-                        ReqData((short)EnumGarvilix2003RequestNumber.BjhgtradeQueryRequest);
+                        RequstData((short)EnumGarvilix2003RequestNumber.BjhgtradeQueryRequest);
                     });
             }
         }
@@ -174,7 +174,6 @@ namespace ALNOVIK.Garvilix.UI.Controls.Jy
             {
                    //发送买入委托
                 case (short)EnumGarvilix2003RequestNumber.EntrustBuyRequest:
-                    await m_pBindData.CheckData();
                     RequstData((short)EnumGarvilix2003RequestNumber.EntrustSellRequest);
                     break;
             }
@@ -195,7 +194,7 @@ namespace ALNOVIK.Garvilix.UI.Controls.Jy
             //输入6位代码联动
             if (pTextBox.Text.Trim().Length == 6)
             {
-                ReqData((short)EnumGarvilix2003RequestNumber.BjhgtradeQueryRequest);
+                RequstData((short)EnumGarvilix2003RequestNumber.BjhgtradeQueryRequest);
             }
         }
 

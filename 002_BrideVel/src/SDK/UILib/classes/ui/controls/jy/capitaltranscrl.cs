@@ -716,11 +716,13 @@ namespace ALNOVIK.Garvilix.UI.Controls.Jy
                     GarvilixReqMarginBuild reqDataMargin1 = new GarvilixReqMarginBuild();
                     reqDataMargin1.GetMarginBankToDealer(strJyPassword, strJyPasswordType, TBPassWordBank.Password, TBMoneyAmount.Text,
                         strBankCode, strCurrency, TBPassWordFund.Password, "1", "425", 2003);
+                    reqData.m_sRequestData = reqDataMargin1.m_sRequestData;
                     break;
                 case 4386:
                     GarvilixReqMarginBuild reqDataMargin2 = new GarvilixReqMarginBuild();
                     reqDataMargin2.GetMarginDealerToBank(strJyPassword, strJyPasswordType, TBPassWordBank.Password, TBMoneyAmount.Text,
                         strBankCode, strCurrency, TBPassWordFund.Password, "425", 2003);
+                    reqData.m_sRequestData = reqDataMargin2.m_sRequestData;
                     break;
                 default:
                     break;
