@@ -1,4 +1,6 @@
 using ALNOVIK.Garvilix.Common.Help;
+using ALNOVIK.Garvilix.Common.MS.Req;
+using ALNOVIK.Garvilix.Common.StockData;
 using ALNOVIK.Garvilix.Common.Structs;
 using ALNOVIK.Garvilix.Common.Structs.Req;
 using Xunit;
@@ -62,6 +64,22 @@ namespace Garvilix.Tests
             // 服务器以 int.MaxValue 表示无数据，读出为 0；越界读也为 0
             Assert.Equal(0, GarvilixConverter.BytesToInt32(GarvilixConverter.Int32ToBytes(int.MaxValue), 0));
             Assert.Equal(0, GarvilixConverter.BytesToInt32(new byte[3], 0));
+        }
+    }
+
+    public class JyRequestTests
+    {
+        [Fact]
+        public void LoginRequestCarriesTheBaseFieldsThenItsOwnParams()
+        {
+            GarvilixJySendCashe cashe = new GarvilixReqJyBuild(2003).GetLogin("1.0.3", "1");
+
+            Assert.Equal((short)2003, cashe.HeadFlag);
+            string text = cashe.SendDataCashes;
+            // 2003 包：先写基础参数（动作号、手机号、类型、渠道、验证字、请求号、压缩），再写登录参数
+            Assert.StartsWith("Action=10000\r\nMobileCode=default\r\nMobileType=3\r\nCFrom=garvilix\r\nTFrom=Windows8\r\nToken=", text);
+            Assert.Matches("\r\nReqno=[0-9]+\r\nZlib=3\r\n", text);
+            Assert.EndsWith("\r\nCheckKEY=\r\nVersion=1.0.3\r\nDirection=1\r\n", text);
         }
     }
 }
