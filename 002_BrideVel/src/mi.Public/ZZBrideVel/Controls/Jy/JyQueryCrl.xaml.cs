@@ -1238,7 +1238,7 @@ namespace ALNOVIK.Garvilix.UI.Controls.Jy
                     return;
                 }
 
-                FundChangeCrl fitem = new FundChangeCrl("基金开户", 4021, strJJDM);
+                FundChangeCrl fitem = new FundChangeCrl("基金转换", 4021, strJJDM);
                 fitem.Closed += this.PopupContainer.ClosePopupChild;
                 fitem.Height = 800;
                 fitem.Width = 500;
