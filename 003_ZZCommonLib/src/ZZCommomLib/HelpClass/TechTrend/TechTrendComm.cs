@@ -58,16 +58,6 @@ namespace ALNOVIK.Garvilix.Common.Help.TechTrend
         }
 
         /// <summary>
-        /// 价格小数位数(按代码细分, 不参考昨收价)
-        /// </summary>
-        /// <param name="pCode">代码</param>
-        /// <returns>小数位数</returns>
-        public static short GetStockPriceDecimal(CodeInfo pCode)
-        {
-            return CZZSystem.GetStockPriceDecimal(pCode, 0);
-        }
-
-        /// <summary>
         /// 每手股数: 服务器给出时用服务器的, 否则指数为1(成交量已按手计), 其余为100
         /// </summary>
         /// <param name="cCodeType">代码类型</param>
