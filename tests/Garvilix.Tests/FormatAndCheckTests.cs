@@ -1,6 +1,7 @@
 using ALNOVIK.Garvilix.Common.AppData;
 using ALNOVIK.Garvilix.Common.Help;
 using ALNOVIK.Garvilix.Common.Structs;
+using ALNOVIK.Garvilix.UI.Views;
 using Windows.UI;
 using Xunit;
 
@@ -11,9 +12,8 @@ namespace Garvilix.Tests
     /// </summary>
     public class FormatAndCheckTests
     {
-        // ViewDrawIndexContainer.DRAWTEXT_NO_PLUS | DRAWTEXT_NO_SUB, DRAWTEXT_ADD_Percent
-        private const int PriceFlag = 1 | 2;
-        private const int PercentFlag = 4;
+        private static readonly int PriceFlag = ViewDrawIndexContainer.DRAWTEXT_NO_PLUS | ViewDrawIndexContainer.DRAWTEXT_NO_SUB;
+        private static readonly int PercentFlag = ViewDrawIndexContainer.DRAWTEXT_ADD_Percent;
 
         /// <summary>
         /// 如 ReportItems.OnRTShow: 现价按价格单位和小数位, 总手按每手股数, 过万加 "万"
@@ -51,8 +51,9 @@ namespace Garvilix.Tests
             long lFall = (9845 - nPrevClose) * 100;
             Assert.Equal("-1.55", CZZSystem.LongToString(lFall, 0, nPrevClose, CZZSystem.CheckCapRatioDecimal(nDecimal), PercentFlag));
             // 涨跌: 不加 "+", 下跌带 "-", 平盘为 0
-            Assert.Equal("0.24", CZZSystem.LongToString((long)(10236 - nPrevClose), 0, nUnit, nDecimal, 0));
-            Assert.Equal("-0.16", CZZSystem.LongToString((long)(9845 - nPrevClose), 0, nUnit, nDecimal, 0));
+            int nSwingFlag = ViewDrawIndexContainer.nBottomMargin;
+            Assert.Equal("0.24", CZZSystem.LongToString((long)(10236 - nPrevClose), 0, nUnit, nDecimal, nSwingFlag));
+            Assert.Equal("-0.16", CZZSystem.LongToString((long)(9845 - nPrevClose), 0, nUnit, nDecimal, nSwingFlag));
             Assert.Equal("0.00", CZZSystem.LongToString(0L, 0, nUnit, nDecimal, PercentFlag));
             // 五档委比无数据时单位为0: 显示 0 而不是非数字
             Assert.Equal("0.00", CZZSystem.LongToString(0L, 0, 0, 2));

@@ -2,6 +2,7 @@ using System;
 using System.Globalization;
 using ALNOVIK.Garvilix.Common.AppData;
 using ALNOVIK.Garvilix.Common.Structs;
+using ALNOVIK.Garvilix.UI.Views;
 
 namespace ALNOVIK.Garvilix.Common.Help.TechTrend
 {
@@ -11,11 +12,6 @@ namespace ALNOVIK.Garvilix.Common.Help.TechTrend
     /// </summary>
     public static class TechTrendComm
     {
-        // 格式化标志, 与 ViewDrawIndexContainer.DRAWTEXT_* 的值相同
-        private const int DRAWTEXT_NO_PLUS = 1;      // 不加 "+"
-        private const int DRAWTEXT_NO_SUB = 2;       // 不加 "-"
-        private const int DRAWTEXT_ADD_Percent = 4;  // 涨幅(百分比): 上涨加 "+", "%" 由调用处添加
-
         /// <summary>
         /// 取市场类型(交易时间段), 先按完整类型, 再按主市场、市场查找
         /// </summary>
@@ -98,7 +94,8 @@ namespace ALNOVIK.Garvilix.Common.Help.TechTrend
         /// <param name="lClose">昨收(参考价), 文本本身不用</param>
         /// <param name="lUnit">单位(价格单位、昨收价、万、亿等)</param>
         /// <param name="nDecimal">小数位数</param>
-        /// <param name="nMask">格式化标志 DRAWTEXT_*</param>
+        /// <param name="nMask">格式化标志 ViewDrawIndexContainer.DRAWTEXT_*: NO_PLUS 不加 "+", NO_SUB 不加 "-",
+        /// ADD_Percent 涨幅(百分比)上涨加 "+" ("%" 由调用处添加)</param>
         /// <returns>文本</returns>
         public static string LongToString(float lData, int lClose, long lUnit, int nDecimal, int nMask)
         {
@@ -132,11 +129,11 @@ namespace ALNOVIK.Garvilix.Common.Help.TechTrend
             }
             decimal mValue = Math.Round((decimal)dValue, nDecimal, MidpointRounding.AwayFromZero);
             string strText = Math.Abs(mValue).ToString("F" + nDecimal, CultureInfo.InvariantCulture);
-            if (mValue < 0 && (nMask & DRAWTEXT_NO_SUB) == 0)
+            if (mValue < 0 && (nMask & ViewDrawIndexContainer.DRAWTEXT_NO_SUB) == 0)
             {
                 strText = "-" + strText;
             }
-            else if (mValue > 0 && (nMask & DRAWTEXT_ADD_Percent) != 0 && (nMask & DRAWTEXT_NO_PLUS) == 0)
+            else if (mValue > 0 && (nMask & ViewDrawIndexContainer.DRAWTEXT_ADD_Percent) != 0 && (nMask & ViewDrawIndexContainer.DRAWTEXT_NO_PLUS) == 0)
             {
                 strText = "+" + strText;
             }
