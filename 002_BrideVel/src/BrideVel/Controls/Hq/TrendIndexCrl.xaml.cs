@@ -644,7 +644,7 @@ namespace ALNOVIK.Garvilix.UI.Controls.Hq
                         CanShowChuQuanButton(true);
 
                         this.m_pCurrentPageType = PageType.KDAY_PAGE_DRAW;
-                        this.m_nPoridType = 1;
+                        this.m_nPoridType = 6;
 
                         CanShowChuQuanButton(true);
 
@@ -724,7 +724,7 @@ namespace ALNOVIK.Garvilix.UI.Controls.Hq
                         CanShowChuQuanButton(true);
 
                         this.m_pCurrentPageType = PageType.KDAY_PAGE_DRAW;
-                        this.m_nPoridType = 6;
+                        this.m_nPoridType = 7;
 
                         CanShowChuQuanButton(true);
 
@@ -740,7 +740,7 @@ namespace ALNOVIK.Garvilix.UI.Controls.Hq
                         CanShowChuQuanButton(true);
 
                         this.m_pCurrentPageType = PageType.KDAY_PAGE_DRAW;
-                        this.m_nPoridType = 7;
+                        this.m_nPoridType = 8;
 
                         CanShowChuQuanButton(true);
 
@@ -756,7 +756,7 @@ namespace ALNOVIK.Garvilix.UI.Controls.Hq
                         CanShowChuQuanButton(true);
 
                         this.m_pCurrentPageType = PageType.KDAY_PAGE_DRAW;
-                        this.m_nPoridType = 8;
+                        this.m_nPoridType = 9;
 
                         CanShowChuQuanButton(true);
 

@@ -140,7 +140,7 @@ namespace ALNOVIK.Garvilix.UI.Pages.HQPage
 					return;
 				case ApplicationViewState.FullScreenLandscape:
                     await ReadCol();
-					VisualStateManager.GoToState(this, "Full", false);
+					VisualStateManager.GoToState(this, "FullScreenLandscape", false);
 					break;
 			}
 

@@ -52,7 +52,6 @@ namespace ALNOVIK.Garvilix.UI.Controls.Hq
             m_pBindData = new CapitalSampleData();
             this.itemListView.ItemsSource = m_pBindData.SingleStockRadarItems;
             this.VolStatisticPanalView.DataContext = this.m_pBindData.VolStatisticsItems;
-            this.ReqData();
         }
         public void IniData(string stockCode)
         {
@@ -127,6 +126,7 @@ namespace ALNOVIK.Garvilix.UI.Controls.Hq
         {
             base.OnLoaded(sender, e);
             CZZSystem.Instance.AddRefreshHashCode(this.GetHashCode());
+            this.ReqData();
         }
         protected override void OnUnloaded(object sender, RoutedEventArgs e)
         {

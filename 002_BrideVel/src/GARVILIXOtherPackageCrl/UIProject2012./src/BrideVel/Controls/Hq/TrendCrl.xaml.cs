@@ -94,6 +94,15 @@ namespace ALNOVIK.Garvilix.UI.Controls.Hq
             {
                 pTickCrl.IniData(stockUserInfo.m_ciStockCode.m_cCode);
             }
+            if (pCapitalCrl == null)
+            {
+                pCapitalCrl = new CapitalCrl(stockUserInfo.m_ciStockCode.m_cCode, OtherDataWrapGridContainer);
+                OtherDataWrapGridContainer.Children.Add(pCapitalCrl);
+            }
+            else
+            {
+                pCapitalCrl.IniData(stockUserInfo.m_ciStockCode.m_cCode);
+            }
         }
 
 
@@ -156,6 +165,10 @@ namespace ALNOVIK.Garvilix.UI.Controls.Hq
             if (pTickCrl != null)
             {
                 pTickCrl.OnNavigatedFrom();
+            }
+            if (pCapitalCrl != null)
+            {
+                pCapitalCrl.OnNavigatedFrom();
             }
         }
     }
