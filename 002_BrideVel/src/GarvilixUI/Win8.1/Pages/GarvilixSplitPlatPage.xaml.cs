@@ -21,6 +21,7 @@ using ALNOVIK.Garvilix.Common.Container;
 using ALNOVIK.Garvilix.Common.InterFace;
 using ALNOVIK.Garvilix.Common.AppData;
 using ALNOVIK.Garvilix.Common.Help;
+using ALNOVIK.Garvilix.Common.MS.Req;
 
 // “页面模板 14”?项模板在 http://go.microsoft.com/fwlink/?LinkID=390556 上提供
 
@@ -192,6 +193,7 @@ namespace ALNOVIK.Garvilix.UI.Pages
                             {
                                 this.itemListView.SelectedIndex = this.m_nSelectIndex;
                             }
+                            CReqBuildBase.CurLoginType = "100";
                             this.m_pPopupContainer.PopupClosed += new AsyncPopupEventHandler(OnPopupClose);
                             this.m_pPopupContainer.OpenAsync(3801,
                                 (Int16)EnumJyOperator.ENM_RZRQ_DBPHZ, null);

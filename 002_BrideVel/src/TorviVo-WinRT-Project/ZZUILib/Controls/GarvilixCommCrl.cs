@@ -8,6 +8,7 @@ using Windows.UI.Xaml.Media;
 using ALNOVIK.Garvilix.Common.AppData;
 using ALNOVIK.Garvilix.Common.ViewModel;
 using ALNOVIK.Garvilix.Common.Help;
+using ALNOVIK.Garvilix.Common.MS.Req;
 using ALNOVIK.Garvilix.UI.Pages;
 
 namespace ALNOVIK.Garvilix.UI.Controls.Base
@@ -173,6 +174,7 @@ namespace ALNOVIK.Garvilix.UI.Controls.Base
                         //如果未登录--如果已登录则不处理
                         if (!CZZSystem.Instance.m_isLoginJY)
                         {
+                            CReqBuildBase.CurLoginType = "100";
                             PopupContainer.PopupClosed += OnPopupClose;
                             PopupContainer.OpenAsync(3801, nID, null);
                         }
@@ -183,6 +185,7 @@ namespace ALNOVIK.Garvilix.UI.Controls.Base
                         //如果未登录--如果已登录则不处理
                         if (!CZZSystem.Instance.m_isLoginRZRQ)
                         {
+                            CReqBuildBase.CurLoginType = "104";
                             PopupContainer.PopupClosed += OnPopupClose;
                             PopupContainer.OpenAsync(4401, nID, null);
                         }
@@ -193,6 +196,7 @@ namespace ALNOVIK.Garvilix.UI.Controls.Base
                         //如果未登录--如果已登录则不处理
                         if (!CZZSystem.Instance.m_isLoginFuture)
                         {
+                            CReqBuildBase.CurLoginType = "101";
                             PopupContainer.PopupClosed += OnPopupClose;
                             PopupContainer.OpenAsync(4201, nID, null);
                         }
