@@ -558,6 +558,7 @@ namespace ALNOVIK.Garvilix.UI.Controls.Jy
                 case "194"://查询资金帐户
                 case "176"://查银行账户余额
                 case "126":
+                case "425":
                 case "128":
                 case "341":
                     if (!String.IsNullOrEmpty(strErroMsg))
