@@ -1,7 +1,9 @@
 using ALNOVIK.Garvilix.Common.AppData;
 using ALNOVIK.Garvilix.Common.Help;
 using ALNOVIK.Garvilix.Common.Structs;
+using ALNOVIK.Garvilix.Common.ViewModel;
 using ALNOVIK.Garvilix.UI.Views;
+using System.Threading.Tasks;
 using Windows.UI;
 using Xunit;
 
@@ -100,6 +102,26 @@ namespace Garvilix.Tests
             // 不是颜色的文本得到透明色
             Assert.Equal(Color.FromArgb(0, 0, 0, 0), GarvilixColors.ToColor("red"));
             Assert.Equal(Color.FromArgb(0, 0, 0, 0), GarvilixColors.ToColor("#FF2026"));
+        }
+
+        /// <summary>
+        /// 委托表单 GarvilixWTTradeData.CheckPutIn: 正确的价格和数量通过全部检查
+        /// (检查不通过时弹出提示框, 那需要 Windows 运行时, 所以错误的输入在下面直接检查)
+        /// </summary>
+        [Fact]
+        public async Task OrderFormAcceptsAValidPriceAndQuantity()
+        {
+            GarvilixWTTradeData pForm = new GarvilixWTTradeData();
+            pForm.AccountItems.Add(new GarvilixGdAccountInfo() { Account = "A123456789" });
+            pForm.AccountIndex = 0;
+            pForm.StockCode = "600000";
+            pForm.Price = "12.50";
+            pForm.TradeVol = "1500";
+
+            Assert.True(await pForm.CheckPutIn());
+            // 融券卖出不要求100股的整数倍, 只要求整数
+            pForm.TradeVol = "150";
+            Assert.True(await pForm.CheckPutIn(false));
         }
 
         [Theory]
