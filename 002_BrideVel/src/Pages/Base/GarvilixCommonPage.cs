@@ -235,6 +235,7 @@ namespace ALNOVIK.Garvilix.UI.Pages.Base
 
             if (!CZZSystem.Instance.m_isLoginRZRQ)
             {
+                CReqBuildBase.CurLoginType = "104";
                 m_pPopupContainer.PopupClosed += OnPopupClose;
                 m_pPopupContainer.OpenAsync(4401, action, param);
                 return;
