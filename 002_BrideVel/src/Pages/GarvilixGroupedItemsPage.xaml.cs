@@ -34,6 +34,12 @@ namespace ALNOVIK.Garvilix.UI.Pages
         /// <param name="pageState">以前保存的状态</param>
         protected override async void LoadState(Object navigationParameter, Dictionary<String, Object> pageState)
         {
+            //首页是导航的根：去掉启动页，返回与首页按钮(GoHome)不再回到启动页
+            if (this.Frame.BackStack.Count > 0 && this.Frame.BackStack[0].SourcePageType == typeof(ExtendedSplash))
+            {
+                this.Frame.BackStack.RemoveAt(0);
+            }
+
             Groups pGroups = GroupsFactory.GetGroups();
             await Groups.ReadNineCell(pGroups);
             //交易页左侧的功能列表取自委托交易分组
