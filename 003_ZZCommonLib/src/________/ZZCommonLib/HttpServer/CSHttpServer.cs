@@ -39,14 +39,6 @@ namespace ALNOVIK.Garvilix.Common.HttpServer
         }
 
         /// <summary>
-        /// 是否正在监听
-        /// </summary>
-        public bool IsAlive
-        {
-            get { return m_pListener != null; }
-        }
-
-        /// <summary>
         /// 开始监听
         /// </summary>
         public async Task StartAsync()
@@ -58,18 +50,6 @@ namespace ALNOVIK.Garvilix.Common.HttpServer
             m_pListener = new StreamSocketListener();
             m_pListener.ConnectionReceived += OnConnectionReceived;
             await m_pListener.BindServiceNameAsync(Port.ToString());
-        }
-
-        /// <summary>
-        /// 停止监听
-        /// </summary>
-        public void Stop()
-        {
-            if (m_pListener != null)
-            {
-                m_pListener.Dispose();
-                m_pListener = null;
-            }
         }
 
         public abstract void OnResponse(ref HTTPRequestStruct rq, ref HTTPResponseStruct rp);
