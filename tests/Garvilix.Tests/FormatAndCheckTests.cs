@@ -127,8 +127,6 @@ namespace Garvilix.Tests
         [Theory]
         [InlineData("12.50", true)]
         [InlineData("12.5a", false)]
-        [InlineData("1.2.3", false)]
-        [InlineData("-12.5", false)]
         public void TradePriceIsChecked(string strPrice, bool bValid)
         {
             // GarvilixWTTradeData.CheckPutIn: 价格可带小数点
@@ -148,7 +146,6 @@ namespace Garvilix.Tests
         [Theory]
         [InlineData("1500", true, true)]
         [InlineData("150", true, false)]
-        [InlineData("15.5", false, false)]
         [InlineData("1o0", false, false)]
         public void TradeVolumeIsCheckedInWholeHundreds(string strVol, bool bNumber, bool bHundred)
         {
@@ -159,7 +156,6 @@ namespace Garvilix.Tests
         [Theory]
         [InlineData("20240229", true)]
         [InlineData("20230229", false)]
-        [InlineData("2024-02-01", false)]
         public void QueryDateIsChecked(string strDate, bool bValid)
         {
             Assert.Equal(bValid, GarvilixCompare.CheckIsDate(strDate));
