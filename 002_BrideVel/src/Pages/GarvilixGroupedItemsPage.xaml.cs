@@ -20,6 +20,11 @@ namespace ALNOVIK.Garvilix.UI.Pages
         /// </summary>
         private const string Def_JyGroupId = "3783";
 
+        /// <summary>
+        /// 自选股分组的ID
+        /// </summary>
+        private const string Def_UserStockGroupId = "1502";
+
         public GarvilixGroupedItemsPage()
         {
             this.InitializeComponent();
@@ -44,6 +49,12 @@ namespace ALNOVIK.Garvilix.UI.Pages
             await Groups.ReadNineCell(pGroups);
             //交易页左侧的功能列表取自委托交易分组
             CZZSystem.Instance.m_JyNineCell = pGroups.GetGroup(Def_JyGroupId);
+            //自选股分组：前几格换成自选股(功能号3401，点击进入走势)
+            Group pUserGroup = pGroups.GetGroup(Def_UserStockGroupId);
+            if (pUserGroup != null)
+            {
+                await pUserGroup.GetUserStocks();
+            }
             this.DefaultViewModel["Groups"] = pGroups.GetGroups((String)navigationParameter);
         }
 
@@ -68,6 +79,23 @@ namespace ALNOVIK.Garvilix.UI.Pages
                     Id = 3803,
                     Param = pJyGroup,
                 };
+            }
+            else if (3401 == nAction)
+            {
+                //自选股：走势页可在整组自选股间前后切换
+                Group pUserGroup = GroupsFactory.GetGroups().GetGroup(Def_UserStockGroupId);
+                StockDetailGroup pDetail = new StockDetailGroup();
+                foreach (Item pUserItem in pUserGroup.Items)
+                {
+                    if (pUserItem.IsUserStock)
+                    {
+                        StockDetailItem pDetailItem = new StockDetailItem(pUserItem.UserStockEx.m_pStockUserInfo.m_ciStockCode.m_cCodeType);
+                        pDetailItem.m_pStockUserInfo = pUserItem.UserStockEx.m_pStockUserInfo;
+                        pDetail.Items.Add(pDetailItem);
+                    }
+                }
+                pDetail.SelectIndex = pUserGroup.Items.IndexOf(pItem);
+                param = pDetail;
             }
             else if (pJyGroup != null && pJyGroup.Items.Contains(pItem))
             {

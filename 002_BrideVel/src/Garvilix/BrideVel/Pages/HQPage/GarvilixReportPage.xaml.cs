@@ -492,7 +492,7 @@ namespace ALNOVIK.Garvilix.UI.Pages.HQPage
 					GarvilixSplitCommand pCommand = new GarvilixSplitCommand()
 						{
 							Id = 3803,
-							Param = (Int32) CZZSystem.Instance.m_JyNineCell,
+							Param = CZZSystem.Instance.m_JyNineCell,
 							StockCode = m_pSelectStockCode
 						};
 					lParam = pCommand;
@@ -506,7 +506,7 @@ namespace ALNOVIK.Garvilix.UI.Pages.HQPage
 					pCommand = new GarvilixSplitCommand()
 						{
 							Id = 3804,
-							Param = (Int32) CZZSystem.Instance.m_JyNineCell,
+							Param = CZZSystem.Instance.m_JyNineCell,
 							StockCode = m_pSelectStockCode
 						};
 					lParam = pCommand;
