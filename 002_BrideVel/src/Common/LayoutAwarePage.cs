@@ -73,11 +73,6 @@ namespace ALNOVIK.Garvilix.UI.Common
 
         protected override void OnNavigatedTo(NavigationEventArgs e)
         {
-            if (this.Frame == null)
-            {
-                this.LoadState(e.Parameter, null);
-                return;
-            }
             this._pageKey = "Page-" + this.Frame.BackStackDepth;
 
             if (e.NavigationMode == NavigationMode.New)
