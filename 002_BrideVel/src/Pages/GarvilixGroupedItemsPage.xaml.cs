@@ -54,6 +54,13 @@ namespace ALNOVIK.Garvilix.UI.Pages
             if (pUserGroup != null)
             {
                 await pUserGroup.GetUserStocks();
+                foreach (Item pUserItem in pUserGroup.Items)
+                {
+                    if (pUserItem.IsUserStock)
+                    {
+                        pUserItem.Title = pUserItem.UserStockEx.m_pStockUserInfo.m_cStockName;
+                    }
+                }
             }
             this.DefaultViewModel["Groups"] = pGroups.GetGroups((String)navigationParameter);
         }
