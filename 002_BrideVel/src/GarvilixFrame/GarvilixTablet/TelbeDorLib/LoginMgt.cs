@@ -112,7 +112,7 @@ namespace ALNOVIK.Garvilix.UI.Controls
                         if (CZZSystem.Instance.CheckUserCode(CZZSystem.Instance.m_Code))
                         {
                             MessageDialog msgdlg = new MessageDialog(szErroInfo, GarvilixErroMessage.NullPhoneTitle);
-                            msgdlg.ShowAsync();
+                            await msgdlg.ShowAsync();
                         }
                     }
                     string sUpdateUrl = JYData.GetMapValueByKey("updateurl");

@@ -191,6 +191,7 @@ namespace ALNOVIK.Garvilix.UI.Controls.Hq
                                  m_pBindData.ReadVolStatisticsChart(Captial);
                                  //返回的值处理
                                  PieChart chart = new PieChart(m_pBindData.VolStatisticsChartItems);
+                                 this.PieGridView.Children.Clear();
                                  this.PieGridView.Children.Add(chart);
                                  break;
                              }
