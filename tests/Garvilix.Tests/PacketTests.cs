@@ -172,6 +172,44 @@ namespace Garvilix.Tests
         }
 
         [Fact]
+        public async Task HqZippedCombinedAnswer_HandsOnEverySubAnswer()
+        {
+            // 合并包(0x8FFE)：DataHead + num + num个长度 + 各子应答(各带DataHead)；压缩后比解压后短
+            byte[] sub1 = Concat(BitConverter.GetBytes((ushort)0x201), new byte[2], BitConverter.GetBytes(1), new byte[8], new byte[40]);
+            byte[] sub2 = Concat(BitConverter.GetBytes((ushort)0x201), new byte[2], BitConverter.GetBytes(2), new byte[8], new byte[40]);
+            byte[] comb = Concat(BitConverter.GetBytes((ushort)0x8FFE), new byte[14], BitConverter.GetBytes((short)2),
+                BitConverter.GetBytes((short)sub1.Length), BitConverter.GetBytes((short)sub2.Length), sub1, sub2);
+            byte[] zip = Zip(comb);
+            byte[] zipBody = Concat(BitConverter.GetBytes((ushort)0x8001), new byte[2], BitConverter.GetBytes(zip.Length), BitConverter.GetBytes(comb.Length), zip);
+            byte[] frame = Concat(Encoding.ASCII.GetBytes("2003"), BitConverter.GetBytes(zipBody.Length), zipBody);
+
+            CSession session = (CSession)RuntimeHelpers.GetUninitializedObject(typeof(CSession));
+            List<AsyncNetEventArgs> got = new List<AsyncNetEventArgs>();
+            session.DataRecieved += (s, e) => got.Add(e);
+            await session.OnRecievedAsync(frame);
+
+            Assert.Equal(2, got.Count);
+            Assert.Equal(sub2, got[1].Buffer);
+            Assert.Equal(2, ((DataHead)got[1].UserToken).m_lKey);
+        }
+
+        [Fact]
+        public async Task HqAnswer_ReadEndingInItsLastEightBytes_IsKeptForTheNextRead()
+        {
+            byte[] answer = Concat(BitConverter.GetBytes((ushort)0x201), new byte[] { 7, 0 }, BitConverter.GetBytes(1234), new byte[8], new byte[] { 1, 2, 3, 4 });
+            byte[] frame = Concat(Encoding.ASCII.GetBytes("2003"), BitConverter.GetBytes(answer.Length), answer);
+
+            CSession session = (CSession)RuntimeHelpers.GetUninitializedObject(typeof(CSession));
+            List<AsyncNetEventArgs> got = new List<AsyncNetEventArgs>();
+            session.DataRecieved += (s, e) => got.Add(e);
+            await session.OnRecievedAsync(frame[..^4]);
+            await session.OnRecievedAsync(frame[^4..]);
+
+            Assert.Single(got);
+            Assert.Equal(answer, got[0].Buffer);
+        }
+
+        [Fact]
         public void BinaryAnswer2011_IsDecodedWithTheKeysOfFormatReqAnsIni()
         {
             // 程序发的 FormatReqAns.ini；[20119] ans=Reqno|ErrorNo|ErrorMessage|Token|OnLineMessage|MaxCount|Grid|Level2Bin，Bytes=Level2Bin

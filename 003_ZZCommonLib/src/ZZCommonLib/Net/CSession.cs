@@ -379,7 +379,7 @@ namespace ALNOVIK.Garvilix.Common.Net
                     Array.Copy(li[i], 0, dest, 0, li[i].Length);
                     int nPackLen = GarvilixConverter.BytesToInt32(dest,4);
                     ushort nMsg = GarvilixConverter.BytesToUInt16(dest,8);
-                    if (nPackLen > dest.Length)
+                    if (nPackLen + 8 > dest.Length)
                     {
                         byte[] dest1 = null;
                         if (beforeZipBufferData != null)
@@ -446,7 +446,7 @@ namespace ALNOVIK.Garvilix.Common.Net
                             ayLen[j] = GarvilixConverter.BytesToInt16(dest, ptr);
                             ptr += 2;
                         }
-                        for (int j = ptr, k = 0; k < num && j < nLen; k++)
+                        for (int j = ptr, k = 0; k < num && j < dest.Length; k++)
                         {
                             DataHead head = new DataHead();
                             DataHead.ReadData(head, dest, j);
