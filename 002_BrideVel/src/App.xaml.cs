@@ -45,6 +45,11 @@ namespace ALNOVIK.Garvilix.UI
             }
             else
             {
+                if (rootFrame.Content == null)
+                {
+                    //程序未运行时：先进入首页（与正常启动相同），搜索结果页在其上
+                    rootFrame.Navigate(typeof(GarvilixGroupedItemsPage), "AllGroups");
+                }
                 rootFrame.Navigate(typeof(GarvilixMSSearchResultsPage), args.QueryText);
             }
             Window.Current.Activate();

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Threading.Tasks;
 using Windows.UI.Xaml.Controls;
 using ALNOVIK.Garvilix.Common.AppData;
 using ALNOVIK.Garvilix.Common.Container;
@@ -49,7 +50,15 @@ namespace ALNOVIK.Garvilix.UI.Pages
             await Groups.ReadNineCell(pGroups);
             //交易页左侧的功能列表取自委托交易分组
             CZZSystem.Instance.m_JyNineCell = pGroups.GetGroup(Def_JyGroupId);
-            //自选股分组：前几格换成自选股(功能号3401，点击进入走势)
+            await FillUserStocks(pGroups);
+            this.DefaultViewModel["Groups"] = pGroups.GetGroups((String)navigationParameter);
+        }
+
+        /// <summary>
+        /// 自选股分组：前几格换成自选股(功能号3401，点击进入走势)
+        /// </summary>
+        private async Task FillUserStocks(Groups pGroups)
+        {
             Group pUserGroup = pGroups.GetGroup(Def_UserStockGroupId);
             if (pUserGroup != null)
             {
@@ -62,7 +71,14 @@ namespace ALNOVIK.Garvilix.UI.Pages
                     }
                 }
             }
-            this.DefaultViewModel["Groups"] = pGroups.GetGroups((String)navigationParameter);
+        }
+
+        /// <summary>
+        /// 首页上手机号登录后（换了用户）：按载入时的方式重填自选股格子
+        /// </summary>
+        public override async void OnReqUserStock()
+        {
+            await FillUserStocks(GroupsFactory.GetGroups());
         }
 
         /// <summary>

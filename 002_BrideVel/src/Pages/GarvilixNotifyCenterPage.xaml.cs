@@ -4,6 +4,7 @@ using System.Threading.Tasks;
 using Windows.UI.Core;
 using Windows.UI.Xaml.Controls;
 using ALNOVIK.Garvilix.Common.AppData;
+using ALNOVIK.Garvilix.Common.Container;
 using ALNOVIK.Garvilix.Common.MS.Req;
 using ALNOVIK.Garvilix.Common.Net;
 using ALNOVIK.Garvilix.Common.StockData;
@@ -28,6 +29,9 @@ namespace ALNOVIK.Garvilix.UI.Pages
         public GarvilixNotifyCenterPage()
         {
             this.InitializeComponent();
+
+            GarvilixAppBarMgt.Instance.CurrectPage = this;
+            GarvilixAppBarMgt.Instance.AddTopAppBar(GarvilixAppBarID.ZST_APPBARID_DEFAULT_INFOCENTER, OnBottomBarClick, null);
         }
 
         protected override async void LoadState(Object navigationParameter, Dictionary<String, Object> pageState)

@@ -30,6 +30,7 @@ namespace ALNOVIK.Garvilix.Common.StockData
 
         private CSession m_pHqSession;          //行情会话
         private CJySession m_pJySession;        //交易会话
+        private string m_strJyAddr;             //交易会话建立时的交易服务器和端口
         private Task<bool> m_pHqConnectTask;    //行情连接
         private AsyncNetEventHandler m_pHqRecvHandle;
         private AsyncNetEventHandler m_pJyRecvHandle;
@@ -83,12 +84,13 @@ namespace ALNOVIK.Garvilix.Common.StockData
         }
 
         /// <summary>
-        /// 交易会话，发送时(CJySession.SendAsync)没有连接则自行连接
+        /// 交易会话，发送时(CJySession.SendAsync)没有连接则自行连接；设置中换了交易服务器后按新地址重建
         /// </summary>
         public Task<CJySession> GetJySockSessionAsync()
         {
-            if (m_pJySession == null)
+            if (m_pJySession == null || m_strJyAddr != CZZSystem.Instance.m_CurJyIp + ":" + CZZSystem.Instance.m_CurJyPort)
             {
+                m_strJyAddr = CZZSystem.Instance.m_CurJyIp + ":" + CZZSystem.Instance.m_CurJyPort;
                 m_pJySession = new CJySession(GetAddrInfo(CZZSystem.Instance.m_JyIpList, CZZSystem.Instance.m_CurJyIp, CZZSystem.Instance.m_CurJyPort));
                 m_pJySession.IsReconnect = !CZZSystem.Instance.m_bForcedUseServer;
                 m_pJySession.DataRecieved += OnJyDataRecieved;
