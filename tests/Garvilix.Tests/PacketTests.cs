@@ -208,6 +208,21 @@ namespace Garvilix.Tests
             Assert.Equal("25", parse.GetMapValueByKey("MaxCount"));
             Assert.Equal("浦发银行", parse.GetGridValueByIndex("grid0", 0, 1));
             Assert.Equal(new byte[] { 9, 8, 7 }, parse.m_pValueBytesMap["Level2Bin"]);
+
+            // [20109] 分时：BeginDate（交易时段，TrendIndexCrl 的时间轴）在 MaxCount 之后
+            body = Concat(BitConverter.GetBytes(0), BitConverter.GetBytes((ushort)20109),
+                LenBytes(Encoding.UTF8.GetBytes("18")), LenBytes(Encoding.UTF8.GetBytes("0")), LenBytes(Encoding.Unicode.GetBytes("")),
+                LenBytes(Encoding.UTF8.GetBytes("T1")), LenBytes(Encoding.Unicode.GetBytes("")),
+                LenBytes(Encoding.UTF8.GetBytes("241")),                                    // MaxCount
+                LenBytes(Encoding.UTF8.GetBytes("09:30|11:30|13:00|15:00")),                // BeginDate
+                LenBytes(Encoding.UTF8.GetBytes("4353")),                                   // StockType
+                LenBytes(Encoding.UTF8.GetBytes("1")),                                      // AccountIndex
+                LenBytes(new byte[12]), LenBytes(new byte[0]), LenBytes(new byte[0]), LenBytes(new byte[0]));   // Grid|BinData|Level2Bin|WTAccount
+            head.Length = body.Length;
+            Assert.True(ParseHelper.DealData(body, new RecvHeadJy(head, "0"), out parse));
+            Assert.Equal("09:30|11:30|13:00|15:00", parse.GetMapValueByKey("begindate"));
+            Assert.Equal("4353", parse.GetMapValueByKey("stocktype"));
+            Assert.Equal(12, parse.m_pValueBytesMap["Grid"].Length);
         }
     }
 }

@@ -789,6 +789,10 @@ namespace ALNOVIK.Garvilix.UI.Controls.Hq
                         break;
                     default:
                         this.m_nTechType = int.Parse(tmpButton.Tag.ToString());
+                        if (this.pTrendDraw != null)
+                        {
+                            this.pTrendDraw.IniData(1);
+                        }
                         break;
                 }
 

@@ -934,7 +934,7 @@ namespace ALNOVIK.Garvilix.UI.Controls.Hq
                         if (!this.m_bIsCanFlip)
                         {
                             this.m_bIsCanPreFlip = true;
-                            this.m_bIsCanFlip = false;
+                            this.m_bIsCanNextFlip = false;
                         }
                     }
                     else if (e.Position.Y - this.m_pPoint.Y > 20)
@@ -951,7 +951,7 @@ namespace ALNOVIK.Garvilix.UI.Controls.Hq
                         if (!this.m_bIsCanFlip)
                         {
                             this.m_bIsCanPreFlip = false;
-                            this.m_bIsCanFlip = true;
+                            this.m_bIsCanNextFlip = true;
                         }
                     }
                     else if (e.Position.Y - this.m_pPoint.Y < -20)
@@ -967,6 +967,14 @@ namespace ALNOVIK.Garvilix.UI.Controls.Hq
 
         private void ContentListGrid_ManipulationCompleted(object sender, ManipulationCompletedRoutedEventArgs e)
         {
+            if (m_bIsCanPreFlip)
+            {
+                this.OnPrePage();
+            }
+            else if (m_bIsCanNextFlip)
+            {
+                this.OnNextPage();
+            }
             this.ManipulationCount = 0;
             this.m_pPoint = new Point();
             m_bIsCanPreFlip = false;

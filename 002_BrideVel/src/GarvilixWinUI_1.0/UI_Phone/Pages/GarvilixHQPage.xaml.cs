@@ -62,7 +62,7 @@ namespace ALNOVIK.Garvilix.UI.Pages
             this.InitializeComponent();
 
             GarvilixAppBarMgt.Instance.CurrectPage = this;
-            GarvilixAppBarMgt.Instance.AddBottomAppBar(GarvilixAppBarID.GARVILIX_APPBAR_SYSTEM_MENU_HQ, OnBottomBarClick, null);
+            GarvilixAppBarMgt.Instance.AddBottomAppBar(GarvilixAppBarID.TrendBottomBar, OnBottomBarClick, null);
             GarvilixAppBarMgt.Instance.AddTopAppBar(GarvilixAppBarID.GARVILIX_APPBAR_SYSTEM_MENU_HQ_MARKET, OnBottomBarClick, null);
         }
 
@@ -227,6 +227,7 @@ namespace ALNOVIK.Garvilix.UI.Pages
                 return;
             }
 
+            bool bStockChanged = m_pStockUserInfo == null || !m_pStockUserInfo.m_ciStockCode.CompareCodeInfo(detailItem.m_pStockUserInfo.m_ciStockCode);
             m_pStockDetailItem = detailItem;
             m_pStockUserInfo = detailItem.m_pStockUserInfo;
             if (!m_bCurOpen)
@@ -243,7 +244,7 @@ namespace ALNOVIK.Garvilix.UI.Pages
                 m_pTrendCrl.Margin = new Thickness(10d, 10d, 0d, 0d);
                 TrendGrid.Children.Add(m_pTrendCrl);
             }
-            else
+            else if (bStockChanged)
             {
                 m_pTrendCrl.IniData(detailItem, false);
             }

@@ -277,6 +277,20 @@ namespace ALNOVIK.Garvilix.UI.Pages
             }
         }
 
+        protected override void OnRefresh()
+        {
+            var s = GetCurrentCodeInfo();
+
+            if (s == null)
+                return;
+
+            if (pTrendIndexCrl != null)
+                pTrendIndexCrl.IniData(s.m_ciStockCode.m_cCode, false);
+
+            if (pTickCrl != null)
+                pTickCrl.IniData(s.m_ciStockCode.m_cCode);
+        }
+
         protected override void OnLeftKeyDown()
         {
             if (pTrendIndexCrl != null)

@@ -7,6 +7,7 @@ using Windows.UI.Xaml.Controls.Primitives;
 using Windows.UI.Xaml.Data;
 using Windows.UI.Xaml.Input;
 using Windows.UI.Xaml.Media;
+using Windows.UI.Xaml.Media.Imaging;
 using Windows.UI.Xaml.Navigation;
 using ALNOVIK.Garvilix.Common.Net;
 using ALNOVIK.Garvilix.Common.StockData;
@@ -161,6 +162,10 @@ namespace ALNOVIK.Garvilix.UI.Controls.Hq
             IsAddOrDelItem = true;
 
             Windows.Foundation.Point point = e.GetPosition(null);
+
+            Image pImage = (Image)sender;
+            UserStockItem pStock = (UserStockItem)pImage.DataContext;
+            pImage.Source = new BitmapImage(new Uri(pStock.IsUserStock ? "ms-appx:///GarvilixData/Images/Details/AddStock-big.png" : "ms-appx:///GarvilixData/Images/Details/DelStock-big.png", UriKind.Absolute));
         }
 
         private void resultsGridView_Tapped(object sender, TappedRoutedEventArgs e)
