@@ -79,6 +79,8 @@ namespace ALNOVIK.Garvilix.UI.Controls.Jy
 
             // 数据绑定
             this.TradeStackPanel.DataContext = m_pBindData;
+            // 股份确认委托（4303/4306）才需要合同号和席位号
+            this.SBAffirmancePanel.Visibility = m_pBindData.IsSBAffirmanceTrade ? Visibility.Visible : Visibility.Collapsed;
 
             // 创建一个委买卖盘
             m_pOrderQueue = new TradeOrderQueue();
