@@ -112,6 +112,16 @@ namespace ALNOVIK.Garvilix.UI.Controls.Jy
                         await this.JySessionMgt.SendDataAsync(pRzrqData.m_sRequestData, true);
 
                         break;
+                    case (int)GarvilixUserFunctionType.UFuzEditPasswordPhone:
+                        if (this.pContent != null) { bPassed = await this.pContent.ConfirmEdit(); }
+                        if (!bPassed) break;
+
+                        strType = this.pContent.PasswordTypeGroup[this.pContent.SelectIndex].PasswordTypeValue;
+                        strOld = this.pContent.OldPasswordValue;
+                        strNew = this.pContent.NewPasswordValue;
+                        pqihuo.GetModifyPassWord(CZZSystem.Instance.m_FutureJyAccount, strType, strOld, strNew, "173", 2003);
+                        await this.JySessionMgt.SendDataAsync(pqihuo.m_sRequestData, true);
+                        break;
                 }
             }
             catch (Exception ex) { }

@@ -47,6 +47,7 @@ namespace ALNOVIK.Garvilix.Common.ViewModel
             {
                 case (short)GarvilixUserFunctionType.UFuzEditJyPassword:
                 case (short)GarvilixUserFunctionType.UFuzEditJyPasswordPhone:
+                case (short)GarvilixUserFunctionType.UFuzEditPasswordPhone:
                     {
                         item = new PasswordTypeItem();
                         item.PasswordTypeTxt = "交易密码";
@@ -59,8 +60,6 @@ namespace ALNOVIK.Garvilix.Common.ViewModel
                         PasswordTypeGroup.Add(item);
                         this.SelectIndex = 0;
                     }
-                    break;
-                case (short)GarvilixUserFunctionType.UFuzEditPasswordPhone:
                     break;
             }
         }
@@ -124,6 +123,7 @@ namespace ALNOVIK.Garvilix.Common.ViewModel
                 {
                     case (short)GarvilixUserFunctionType.UFuzEditJyPassword:
                     case (short)GarvilixUserFunctionType.UFuzEditJyPasswordPhone:
+                    case (short)GarvilixUserFunctionType.UFuzEditPasswordPhone:
                         {
                             this.OldPasswordTxt = "原交易密码";
                             this.NewPasswordTxt = "新交易密码";
