@@ -343,7 +343,12 @@ namespace ALNOVIK.Garvilix.UI.Pages.Base
                 case 3828:
                 case 3829:
                 case 3831:
+                case 4350:
                     OnMenuMsgStockJy(action, lParam);
+                    break;
+                case 3802:
+                case 4402:
+                    OnMenuMsgLoginOutJY((short)action);
                     break;
                 case 3784:
                 case 4001:

@@ -23,8 +23,8 @@ namespace ALNOVIK.Garvilix.Common.ViewModel
     {
         public enum TransferTypeEnum
         {
-            Normal = 0,         //普通->信用
-            Franchise = 1,      //信用->普通
+            Normal = 1,         //信用->普通
+            Franchise = 0,      //普通->信用
         }
 
         private string transferTypeName = string.Empty;

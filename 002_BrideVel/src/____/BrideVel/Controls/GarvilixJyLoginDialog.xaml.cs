@@ -498,7 +498,11 @@ namespace ALNOVIK.Garvilix.UI.Controls
 
         private void SaveSingleAccountInfo(GarvilixJYAnaParseData pAnaParseData, Int32 loginType)
         {
-            ZZCardBankTrans.GetInstance(loginType).SaveAccountInfo(pAnaParseData);
+            ZZCardBankTrans pCardBankTrans = ZZCardBankTrans.GetInstance(loginType);
+            pCardBankTrans.SaveAccountInfo(pAnaParseData);
+            // 银证转账用当前登录的资金账号；融资融券登录时账号类别固定为 RZRQZJACCOUNT
+            pCardBankTrans.CurLoginAccount = m_pCurZjAccountInfo.Account;
+            pCardBankTrans.CurLoginAccountType = (loginType == GarvilixMenuMsg.MsgA_RzrqJy) ? "RZRQZJACCOUNT" : m_pCurZjAccountInfo.AccountType;
         }
 
         //账户框编辑响应

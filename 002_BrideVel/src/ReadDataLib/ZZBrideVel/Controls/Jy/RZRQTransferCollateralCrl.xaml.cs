@@ -58,7 +58,7 @@ namespace ALNOVIK.Garvilix.UI.Controls.Jy
                     GarvilixJYAnaParseData pAnaParseData = e.AnaParseData;
                     int nErrorNo = pAnaParseData.GetErrorNo();
                     string strActionNo = pAnaParseData.GetAction();
-                    if ((strActionNo == "151") || (strActionNo == "429") || (strActionNo == "403"))
+                    if ((strActionNo == "151") || (strActionNo == "429") || (strActionNo == "403") || (strActionNo == "430"))
                     {
                         strMsg = pAnaParseData.GetErrorMessage();
                         if (nErrorNo < 0)
