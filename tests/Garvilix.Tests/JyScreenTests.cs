@@ -1,4 +1,5 @@
 using System.Text;
+using ALNOVIK.Garvilix.Common.AppData;
 using ALNOVIK.Garvilix.Common.MS.Req;
 using ALNOVIK.Garvilix.Common.Net;
 using ALNOVIK.Garvilix.Common.Net.Decode;
@@ -36,6 +37,51 @@ namespace Garvilix.Tests
         }
 
         [Fact]
+        public void BankTransferCarriesTheLoggedInFundAccount()
+        {
+            // 普通交易登录（100）：登录框把应答的银行表和登录的资金账号存进 ZZCardBankTrans.GetInstance(3801)；
+            // CapitalTransCrl（3808）从同一实例取账号、银行和币种发 126
+            string answer = "Action=100\r\nErrorNo=0\r\nFundAccount=F001\r\nPasswordIdentifyIndex=4\r\n"
+                + "<GRID0>银行代码|银行名称|币种代码|币种名称|密码标识|\r\nICBC|工商银行|0|人民币|1|\r\n</GRID0>\r\n";
+            ZZCardBankTrans login = ZZCardBankTrans.GetInstance(GarvilixMenuMsg.MsgA_StockJy);
+            login.SaveAccountInfo(Parse(answer));
+            login.CurLoginAccount = "F001";
+            login.CurLoginAccountType = "ZJACCOUNT";
+
+            ZZCardBankTrans trans = ZZCardBankTrans.GetInstance(3801);
+            string text = new GarvilixReqJyBuild(2003).GetBankToSecurities(trans.CurLoginAccountType, trans.CurLoginAccount, "111111", "5000",
+                trans.BankNameToNoMap["工商银行"], trans.CurrencyNameToNoMap["人民币"], trans.BankNameToPWFlag["工商银行"], "222222", "126", 2003).SendDataCashes;
+            Assert.StartsWith("Action=126\r\n", text);
+            Assert.Contains("\r\nAccountType=ZJACCOUNT\r\nAccount=F001\r\nPASSWORD=111111\r\n", text);
+            Assert.Contains("\r\nBANKVOLUME=5000\r\nBANKINDENT=ICBC\r\nMONEYTYPE=0\r\nBANKPWDFLAG=1\r\n", text);
+        }
+
+        [Fact]
+        public void CollateralTransferNormalTakesTheCreditHoldings()
+        {
+            // RZRQTransferCollateralCrl：方向 Normal 时发 151 和 403（信用持仓），视图模型从 403 应答取可划转数量
+            TransferCollateralItem item = new TransferCollateralItem();
+            item.TransferTypeIndex = 1;
+            Assert.Equal("信用->普通", item.TransferTypeItems[1].TransferTypeName);
+            Assert.Equal((int)TransferType.TransferTypeEnum.Normal, item.TransferTypeItems[1].TransferTypeID);
+
+            item.ReadData(Parse("Action=151\r\nErrorNo=0\r\nTitle=浦发银行\r\n"
+                + "<GRID0>股东代码|账号类别|可卖数量|\r\nA123456789|SHACCOUNT|1200|\r\n</GRID0>\r\n"));
+            item.ReadDataBankVol(Parse("Action=403\r\nErrorNo=0\r\nstrKey=2\r\n"
+                + "<GRID0>证券代码|证券名称|可用数量|\r\n600000|浦发银行|800.00|\r\n</GRID0>\r\n"));
+            item.SetBankVolume();
+            Assert.Equal("800", item.BankVolume);
+        }
+
+        private static GarvilixJYAnaParseData Parse(string answer)
+        {
+            GarvilixJYAnaParseData data;
+            Assert.True(ParseHelper.DealData(Encoding.UTF8.GetBytes(answer),
+                new RecvHeadJy(new DataHeadJy { Flag = 2003, Length = answer.Length }, "0"), out data));
+            return data;
+        }
+
+        [Fact]
         public void MarginBankTransferDirections()
         {
             // CapitalTransCrl：4385 银行转证券（带银行密码标志）、4386 证券转银行，均为 425
@@ -58,6 +104,17 @@ namespace Garvilix.Tests
             string text = new GarvilixReqMarginBuild().GetModifyPassWord("R001", "2", "123456", "654321", "432", 2003).SendDataCashes;
             Assert.StartsWith("Action=432\r\n", text);
             Assert.EndsWith("\r\naccount=R001\r\nPASSWORDTYPE=2\r\npassword=123456\r\nNewPassword=654321\r\n", text);
+        }
+
+        [Fact]
+        public void FuturesPasswordChangeIsAction173()
+        {
+            // ChangePasswordCrl（4202）：期货账号改密，密码类别取视图模型的第一项（交易密码）
+            ChagePasswordItem item = new ChagePasswordItem(4202);
+            string text = new GarvilixReqFutureBuild().GetModifyPassWord("Q001", item.PasswordTypeGroup[item.SelectIndex].PasswordTypeValue,
+                "123456", "654321", "173", 2003).SendDataCashes;
+            Assert.StartsWith("Action=173\r\n", text);
+            Assert.EndsWith("\r\naccount=Q001\r\nPASSWORDTYPE=2\r\npassword=123456\r\nNewPassword=654321\r\n", text);
         }
 
         [Fact]
