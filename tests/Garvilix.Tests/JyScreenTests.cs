@@ -52,6 +52,30 @@ namespace Garvilix.Tests
         }
 
         [Fact]
+        public void MarginBankBalanceIsAction427()
+        {
+            // CapitalTransCrl（4387 融资融券银行余额）：确定发 427
+            string text = new GarvilixReqMarginBuild().GetQueryBankBalance("R001", "111111", "ICBC", "0", "222222", "427", 2003).SendDataCashes;
+            Assert.StartsWith("Action=427\r\n", text);
+            Assert.EndsWith("\r\nAccount=R001\r\nFETCHPASSWORD=222222\r\nBANKPASSWORD=111111\r\nBANKINDENT=ICBC\r\nMONEYTYPE=0\r\n", text);
+        }
+
+        [Fact]
+        public void FuturesBankTransferDirections()
+        {
+            // CapitalTransCrl：4206 银行转期货（方向 0）、4207 期货转银行（方向 1），均为 367
+            string toFutures = new GarvilixReqFutureBuild().GetFuturesBankExchange("FUTURESACCOUNT", "F001", "111111", "", "ICBC", "5000",
+                "111111", "0", "222222", "0", "367", 2003).SendDataCashes;
+            Assert.StartsWith("Action=367\r\n", toFutures);
+            Assert.EndsWith("\r\nACCOUNTTYPE=FUTURESACCOUNT\r\nACCOUNT=F001\r\nPASSWORD=111111\r\nBANKINDENT=ICBC\r\nBANKVOLUME=5000\r\n"
+                + "BANKPASSWORD=111111\r\nFundAccount=\r\nFETCHPASSWORD=222222\r\nMoney_type=0\r\nBANKDIRECTION=0\r\n", toFutures);
+
+            string toBank = new GarvilixReqFutureBuild().GetFuturesBankExchange("FUTURESACCOUNT", "F001", "111111", "", "ICBC", "300",
+                "111111", "0", "222222", "1", "367", 2003).SendDataCashes;
+            Assert.EndsWith("\r\nBANKVOLUME=300\r\nBANKPASSWORD=111111\r\nFundAccount=\r\nFETCHPASSWORD=222222\r\nMoney_type=0\r\nBANKDIRECTION=1\r\n", toBank);
+        }
+
+        [Fact]
         public void MarginPasswordChangeIsAction432()
         {
             // ChangePasswordCrl（4397）：融资融券账号改密
@@ -74,6 +98,33 @@ namespace Garvilix.Tests
             string noEnd = new GarvilixReqJyBuild(2003).GetBJHGEntrustAccept("0", "205001", "A1", "SHACCOUNT", "100000", "0", "382", 2003).SendDataCashes;
             Assert.EndsWith("\r\nVolume=100000\r\n", noEnd);
             Assert.DoesNotContain("enddate", noEnd);
+        }
+
+        [Fact]
+        public void MarginDayEntrustQueryAsksDirectionZero()
+        {
+            // JyQueryCrl（4364 融资融券当日委托）：404 方向 0（全部委托），4361 撤单用方向 1
+            string text = new GarvilixReqMarginBuild().GetInquireEntrust("R001", 0, 10, "0", "404", 2003).SendDataCashes;
+            Assert.StartsWith("Action=404\r\n", text);
+            Assert.EndsWith("\r\nAccount=R001\r\nStartPos=0\r\nMaxCount=10\r\nDirection=0\r\n", text);
+        }
+
+        [Fact]
+        public void MarginHistoryEntrustCarriesTheConditionDates()
+        {
+            // JyQueryCrl（4409 融资融券历史委托）：日期条件框的起止日期随 446 发出
+            string text = new GarvilixReqMarginBuild().GetInquireEntrustHistory("R001", 0, 10, "20260101", "20260131", "446", 2003).SendDataCashes;
+            Assert.StartsWith("Action=446\r\n", text);
+            Assert.EndsWith("\r\nAccount=R001\r\nStartPos=0\r\nMaxCount=10\r\nBeginDate=20260101\r\nEndDate=20260131\r\n", text);
+        }
+
+        [Fact]
+        public void BjhgHistoryCarriesTheConditionDates()
+        {
+            // JyQueryCrl（4521 报价回购历史查询）：日期条件框的起止日期随 389 发出
+            string text = new GarvilixReqJyBuild(2003).GetBJHGHistoryInquire(0, 10, "20260101", "20260131", "389", 2003).SendDataCashes;
+            Assert.StartsWith("Action=389\r\n", text);
+            Assert.EndsWith("\r\nStartPos=0\r\nMaxCount=10\r\nVolume=10\r\nBeginDate=20260101\r\nEndDate=20260131\r\n", text);
         }
 
         [Fact]

@@ -49,6 +49,8 @@ namespace ALNOVIK.Garvilix.Common.UserControls
                 case ActionKeyDefine.Action_SortIntoSectorBlock:
                 case ActionKeyDefine.Action_DeleteBlockInfo:
                 case ActionKeyDefine.Action_SelectStockForUseColBox:
+                case ActionKeyDefine.Action_RZRQHistoryEntrust:
+                case ActionKeyDefine.Action_BJHGHistory:
                     TextBox tb = null;
                     tb = new TextBox();
                     tb.TextChanged += OnBeginDateChanged;

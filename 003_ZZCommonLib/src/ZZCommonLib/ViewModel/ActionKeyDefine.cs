@@ -19,6 +19,8 @@ namespace ALNOVIK.Garvilix.Common.ViewModel
         public const short Action_SortIntoSectorBlock = 4375;       //融资融券资金流水
         public const short Action_DeleteBlockInfo = 4376;           //融资融券交割
         public const short Action_SelectStockForUseColBox = 4383;   //融资融券负债流水
+        public const short Action_RZRQHistoryEntrust = 4409;        //融资融券历史委托
+        public const short Action_BJHGHistory = 4521;               //报价回购历史查询
 
         //代码查询
         public const short Action_DomainStockList = 4009;           //基金代码查询

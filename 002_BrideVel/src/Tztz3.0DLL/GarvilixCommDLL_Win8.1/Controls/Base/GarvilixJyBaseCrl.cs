@@ -486,7 +486,7 @@ namespace ALNOVIK.Garvilix.UI.Controls.Base
                 case 4364:
                     {
                         pInquireEntrustBuild.GetInquireEntrust(CZZSystem.Instance.m_RZRQJyAccount, m_nReqStartPos, m_nReqMaxCount,
-                                            "413", "404", 2003);
+                                            "0", "404", 2003);
                         await JySessionMgt.SendDataAsync(pInquireEntrustBuild.m_sRequestData);
                         break;
                     }

@@ -203,6 +203,7 @@ namespace ALNOVIK.Garvilix.UI.Controls.Jy
                         (strAction == "403") ||
                         (strAction == "419") ||
                         (strAction == "442") ||
+                        (strAction == "426") ||
                         (strAction == "407") ||
                         (strAction == "408") ||
                         (strAction == "441") ||

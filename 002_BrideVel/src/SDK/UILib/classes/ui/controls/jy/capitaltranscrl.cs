@@ -308,6 +308,7 @@ namespace ALNOVIK.Garvilix.UI.Controls.Jy
                     case 4207:
                     case 4385:
                     case 4386:
+                    case 4387:
                         if (m_bIsCurrencyToBank)
                         {
                             lstBank = m_pCurZZCardBankTrans.GetBankListByCurrency(m_pCapitalTransData.CurrencyItems[m_pCapitalTransData.CurrencySelectIndex].ItemValue);
@@ -348,6 +349,7 @@ namespace ALNOVIK.Garvilix.UI.Controls.Jy
                 switch (m_nActionNum)
                 {
                     case 3811:
+                    case 4387:
                         List<String> lstAccount = null;
                         if (m_bIsCurrencyToBank)
                         {
@@ -554,12 +556,15 @@ namespace ALNOVIK.Garvilix.UI.Controls.Jy
             switch (action)
             {
                 case "340":
+                case "344":
                 case "345":
                 case "194"://查询资金帐户
                 case "176"://查银行账户余额
                 case "126":
                 case "425":
+                case "367":
                 case "128":
+                case "427":
                 case "341":
                     if (!String.IsNullOrEmpty(strErroMsg))
                     {
@@ -585,6 +590,7 @@ namespace ALNOVIK.Garvilix.UI.Controls.Jy
                         case 3811:
                         case 4385:
                         case 4386:
+                        case 4387:
                             if (m_bIsCurrencyToBank)
                             {
                                 m_pCapitalTransData.ReadCurrencyData(m_pCurZZCardBankTrans.CurrencyList);
@@ -710,8 +716,16 @@ namespace ALNOVIK.Garvilix.UI.Controls.Jy
                     reqData.GetCapitalTransferEx(TBMoneyAmount.Text, strCurrency, strOutAccount, strInAccount, "344", 2003);
                     break;
                 case 4206:
+                    GarvilixReqFutureBuild reqDataFuture1 = new GarvilixReqFutureBuild();
+                    reqDataFuture1.GetFuturesBankExchange(strJyPasswordType, strJyPassword, TBPassWordBank.Password, String.Empty, strBankCode, TBMoneyAmount.Text,
+                        TBPassWordBank.Password, strCurrency, TBPassWordFund.Password, "0", "367", 2003);
+                    reqData.m_sRequestData = reqDataFuture1.m_sRequestData;
                     break;
                 case 4207:
+                    GarvilixReqFutureBuild reqDataFuture2 = new GarvilixReqFutureBuild();
+                    reqDataFuture2.GetFuturesBankExchange(strJyPasswordType, strJyPassword, TBPassWordBank.Password, String.Empty, strBankCode, TBMoneyAmount.Text,
+                        TBPassWordBank.Password, strCurrency, TBPassWordFund.Password, "1", "367", 2003);
+                    reqData.m_sRequestData = reqDataFuture2.m_sRequestData;
                     break;
                 case 4385:
                     GarvilixReqMarginBuild reqDataMargin1 = new GarvilixReqMarginBuild();
@@ -724,6 +738,11 @@ namespace ALNOVIK.Garvilix.UI.Controls.Jy
                     reqDataMargin2.GetMarginDealerToBank(strJyPassword, strJyPasswordType, TBPassWordBank.Password, TBMoneyAmount.Text,
                         strBankCode, strCurrency, TBPassWordFund.Password, "425", 2003);
                     reqData.m_sRequestData = reqDataMargin2.m_sRequestData;
+                    break;
+                case 4387:
+                    GarvilixReqMarginBuild reqDataMargin3 = new GarvilixReqMarginBuild();
+                    reqDataMargin3.GetQueryBankBalance(strJyPassword, TBPassWordBank.Password, strBankCode, strCurrency, TBPassWordFund.Password, "427", 2003);
+                    reqData.m_sRequestData = reqDataMargin3.m_sRequestData;
                     break;
                 default:
                     break;
