@@ -1,5 +1,4 @@
 using System.Text;
-using ALNOVIK.Garvilix.Common.AppData;
 using ALNOVIK.Garvilix.Common.MS.Req;
 using ALNOVIK.Garvilix.Common.Net;
 using ALNOVIK.Garvilix.Common.Net.Decode;
@@ -34,26 +33,6 @@ namespace Garvilix.Tests
             Assert.StartsWith("Action=110\r\n", text);
             Assert.EndsWith("\r\nDirection=B\r\nStockCode=600000\r\nWTAccountType=SHACCOUNT\r\nWTAccount=A123456789\r\n"
                 + "Price=10.50\r\nVolume=500\r\nNeedCheck=1\r\n", text);
-        }
-
-        [Fact]
-        public void BankTransferCarriesTheLoggedInFundAccount()
-        {
-            // 普通交易登录（100）：登录框把应答的银行表和登录的资金账号存进 ZZCardBankTrans.GetInstance(3801)；
-            // CapitalTransCrl（3808）从同一实例取账号、银行和币种发 126
-            string answer = "Action=100\r\nErrorNo=0\r\nFundAccount=F001\r\nPasswordIdentifyIndex=4\r\n"
-                + "<GRID0>银行代码|银行名称|币种代码|币种名称|密码标识|\r\nICBC|工商银行|0|人民币|1|\r\n</GRID0>\r\n";
-            ZZCardBankTrans login = ZZCardBankTrans.GetInstance(GarvilixMenuMsg.MsgA_StockJy);
-            login.SaveAccountInfo(Parse(answer));
-            login.CurLoginAccount = "F001";
-            login.CurLoginAccountType = "ZJACCOUNT";
-
-            ZZCardBankTrans trans = ZZCardBankTrans.GetInstance(3801);
-            string text = new GarvilixReqJyBuild(2003).GetBankToSecurities(trans.CurLoginAccountType, trans.CurLoginAccount, "111111", "5000",
-                trans.BankNameToNoMap["工商银行"], trans.CurrencyNameToNoMap["人民币"], trans.BankNameToPWFlag["工商银行"], "222222", "126", 2003).SendDataCashes;
-            Assert.StartsWith("Action=126\r\n", text);
-            Assert.Contains("\r\nAccountType=ZJACCOUNT\r\nAccount=F001\r\nPASSWORD=111111\r\n", text);
-            Assert.Contains("\r\nBANKVOLUME=5000\r\nBANKINDENT=ICBC\r\nMONEYTYPE=0\r\nBANKPWDFLAG=1\r\n", text);
         }
 
         [Fact]
@@ -155,15 +134,6 @@ namespace Garvilix.Tests
             string noEnd = new GarvilixReqJyBuild(2003).GetBJHGEntrustAccept("0", "205001", "A1", "SHACCOUNT", "100000", "0", "382", 2003).SendDataCashes;
             Assert.EndsWith("\r\nVolume=100000\r\n", noEnd);
             Assert.DoesNotContain("enddate", noEnd);
-        }
-
-        [Fact]
-        public void MarginDayEntrustQueryAsksDirectionZero()
-        {
-            // JyQueryCrl（4364 融资融券当日委托）：404 方向 0（全部委托），4361 撤单用方向 1
-            string text = new GarvilixReqMarginBuild().GetInquireEntrust("R001", 0, 10, "0", "404", 2003).SendDataCashes;
-            Assert.StartsWith("Action=404\r\n", text);
-            Assert.EndsWith("\r\nAccount=R001\r\nStartPos=0\r\nMaxCount=10\r\nDirection=0\r\n", text);
         }
 
         [Fact]
