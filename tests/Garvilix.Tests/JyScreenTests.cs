@@ -137,21 +137,16 @@ namespace Garvilix.Tests
         }
 
         [Fact]
-        public void MarginHistoryEntrustCarriesTheConditionDates()
+        public void HistoryQueriesCarryTheConditionDates()
         {
-            // JyQueryCrl（4409 融资融券历史委托）：日期条件框的起止日期随 446 发出
-            string text = new GarvilixReqMarginBuild().GetInquireEntrustHistory("R001", 0, 10, "20260101", "20260131", "446", 2003).SendDataCashes;
-            Assert.StartsWith("Action=446\r\n", text);
-            Assert.EndsWith("\r\nAccount=R001\r\nStartPos=0\r\nMaxCount=10\r\nBeginDate=20260101\r\nEndDate=20260131\r\n", text);
-        }
+            // JyQueryCrl（4409 融资融券历史委托 446、4521 报价回购历史查询 389）：日期条件框的起止日期随请求发出
+            string margin = new GarvilixReqMarginBuild().GetInquireEntrustHistory("R001", 0, 10, "20260101", "20260131", "446", 2003).SendDataCashes;
+            Assert.StartsWith("Action=446\r\n", margin);
+            Assert.EndsWith("\r\nAccount=R001\r\nStartPos=0\r\nMaxCount=10\r\nBeginDate=20260101\r\nEndDate=20260131\r\n", margin);
 
-        [Fact]
-        public void BjhgHistoryCarriesTheConditionDates()
-        {
-            // JyQueryCrl（4521 报价回购历史查询）：日期条件框的起止日期随 389 发出
-            string text = new GarvilixReqJyBuild(2003).GetBJHGHistoryInquire(0, 10, "20260101", "20260131", "389", 2003).SendDataCashes;
-            Assert.StartsWith("Action=389\r\n", text);
-            Assert.EndsWith("\r\nStartPos=0\r\nMaxCount=10\r\nVolume=10\r\nBeginDate=20260101\r\nEndDate=20260131\r\n", text);
+            string bjhg = new GarvilixReqJyBuild(2003).GetBJHGHistoryInquire(0, 10, "20260101", "20260131", "389", 2003).SendDataCashes;
+            Assert.StartsWith("Action=389\r\n", bjhg);
+            Assert.EndsWith("\r\nStartPos=0\r\nMaxCount=10\r\nVolume=10\r\nBeginDate=20260101\r\nEndDate=20260131\r\n", bjhg);
         }
 
         [Fact]
