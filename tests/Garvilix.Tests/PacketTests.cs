@@ -54,6 +54,18 @@ namespace Garvilix.Tests
         /// <summary>
         /// 交易应答按 CJySession 收包（可分几次到达），返回它交出的包体和包头
         /// </summary>
+        private static async Task<List<AsyncNetEventArgs>> ReceiveHq(params byte[][] reads)
+        {
+            CSession session = (CSession)RuntimeHelpers.GetUninitializedObject(typeof(CSession));
+            List<AsyncNetEventArgs> got = new List<AsyncNetEventArgs>();
+            session.DataRecieved += (s, e) => got.Add(e);
+            foreach (byte[] read in reads)
+            {
+                await session.OnRecievedAsync(read);
+            }
+            return got;
+        }
+
         private static async Task<List<AsyncNetEventArgs>> ReceiveJy(params byte[][] reads)
         {
             CJySession session = (CJySession)RuntimeHelpers.GetUninitializedObject(typeof(CJySession));
@@ -159,10 +171,7 @@ namespace Garvilix.Tests
             byte[] zipBody = Concat(BitConverter.GetBytes((ushort)0x8001), new byte[2], BitConverter.GetBytes(zip.Length), BitConverter.GetBytes(answer.Length), zip);
             byte[] frame = Concat(Encoding.ASCII.GetBytes("2003"), BitConverter.GetBytes(zipBody.Length), zipBody);
 
-            CSession session = (CSession)RuntimeHelpers.GetUninitializedObject(typeof(CSession));
-            List<AsyncNetEventArgs> got = new List<AsyncNetEventArgs>();
-            session.DataRecieved += (s, e) => got.Add(e);
-            await session.OnRecievedAsync(frame);
+            List<AsyncNetEventArgs> got = await ReceiveHq(frame);
 
             Assert.Single(got);
             Assert.Equal(answer, got[0].Buffer);
@@ -183,10 +192,7 @@ namespace Garvilix.Tests
             byte[] zipBody = Concat(BitConverter.GetBytes((ushort)0x8001), new byte[2], BitConverter.GetBytes(zip.Length), BitConverter.GetBytes(comb.Length), zip);
             byte[] frame = Concat(Encoding.ASCII.GetBytes("2003"), BitConverter.GetBytes(zipBody.Length), zipBody);
 
-            CSession session = (CSession)RuntimeHelpers.GetUninitializedObject(typeof(CSession));
-            List<AsyncNetEventArgs> got = new List<AsyncNetEventArgs>();
-            session.DataRecieved += (s, e) => got.Add(e);
-            await session.OnRecievedAsync(frame);
+            List<AsyncNetEventArgs> got = await ReceiveHq(frame);
 
             Assert.Equal(2, got.Count);
             Assert.Equal(sub2, got[1].Buffer);
@@ -199,11 +205,7 @@ namespace Garvilix.Tests
             byte[] answer = Concat(BitConverter.GetBytes((ushort)0x201), new byte[] { 7, 0 }, BitConverter.GetBytes(1234), new byte[8], new byte[] { 1, 2, 3, 4 });
             byte[] frame = Concat(Encoding.ASCII.GetBytes("2003"), BitConverter.GetBytes(answer.Length), answer);
 
-            CSession session = (CSession)RuntimeHelpers.GetUninitializedObject(typeof(CSession));
-            List<AsyncNetEventArgs> got = new List<AsyncNetEventArgs>();
-            session.DataRecieved += (s, e) => got.Add(e);
-            await session.OnRecievedAsync(frame[..^4]);
-            await session.OnRecievedAsync(frame[^4..]);
+            List<AsyncNetEventArgs> got = await ReceiveHq(frame[..^4], frame[^4..]);
 
             Assert.Single(got);
             Assert.Equal(answer, got[0].Buffer);
