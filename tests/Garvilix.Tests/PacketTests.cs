@@ -181,7 +181,7 @@ namespace Garvilix.Tests
         }
 
         [Fact]
-        public async Task HqZippedCombinedAnswer_HandsOnEverySubAnswer()
+        public async Task HqZippedCombinedAnswer_HandsOnEverySubAnswerAndThePacketAfterIt()
         {
             // 合并包(0x8FFE)：DataHead + num + num个长度 + 各子应答(各带DataHead)；压缩后比解压后短
             byte[] sub1 = Concat(BitConverter.GetBytes((ushort)0x201), new byte[2], BitConverter.GetBytes(1), new byte[8], new byte[40]);
@@ -192,11 +192,16 @@ namespace Garvilix.Tests
             byte[] zipBody = Concat(BitConverter.GetBytes((ushort)0x8001), new byte[2], BitConverter.GetBytes(zip.Length), BitConverter.GetBytes(comb.Length), zip);
             byte[] frame = Concat(Encoding.ASCII.GetBytes("2003"), BitConverter.GetBytes(zipBody.Length), zipBody);
 
-            List<AsyncNetEventArgs> got = await ReceiveHq(frame);
+            // 同一次读到的合并包后面还跟着一个普通应答
+            byte[] plain = Concat(BitConverter.GetBytes((ushort)0x201), new byte[2], BitConverter.GetBytes(3), new byte[8], new byte[] { 1, 2, 3, 4 });
+            byte[] plainFrame = Concat(Encoding.ASCII.GetBytes("2003"), BitConverter.GetBytes(plain.Length), plain);
 
-            Assert.Equal(2, got.Count);
+            List<AsyncNetEventArgs> got = await ReceiveHq(Concat(frame, plainFrame));
+
+            Assert.Equal(3, got.Count);
             Assert.Equal(sub2, got[1].Buffer);
             Assert.Equal(2, ((DataHead)got[1].UserToken).m_lKey);
+            Assert.Equal(plain, got[2].Buffer);
         }
 
         [Fact]

@@ -474,7 +474,7 @@ namespace ALNOVIK.Garvilix.Common.Net
                         }
                         GarvilixLog.Write("CSession.OnRecievedAsync.ReRecieved", TraceLevel.Off);
 
-                        return;
+                        continue;
                     }
                     else
                     {

@@ -656,11 +656,11 @@ namespace ALNOVIK.Garvilix.UI.Controls.Jy
                                 await this.JySessionMgt.SendDataAsync(jyReq.m_sRequestData, true);
                                 break;
                             case Def_JYWTFuncType_ConfirmBuy:
-                                jyReq.GetSBTradeData("B", "c", this.m_pBindData, "", "0", false, "0", "178", Def_BussinessType_Jy);
+                                jyReq.GetSBTradeData("B", "c", this.m_pBindData, this.m_pBindData.SeatNumber, this.m_pBindData.ContractNumber, true, "0", "178", Def_BussinessType_Jy);
                                 await this.JySessionMgt.SendDataAsync(jyReq.m_sRequestData, true);
                                 break;
                             case Def_JYWTFuncType_ConfirmSell:
-                                jyReq.GetSBTradeData("S", "c", this.m_pBindData, "", "0", false, "0", "178", Def_BussinessType_Jy);
+                                jyReq.GetSBTradeData("S", "c", this.m_pBindData, this.m_pBindData.SeatNumber, this.m_pBindData.ContractNumber, true, "0", "178", Def_BussinessType_Jy);
                                 await this.JySessionMgt.SendDataAsync(jyReq.m_sRequestData, true);
                                 break;
                             case Def_JYWTFuncType_CreditBuy:
